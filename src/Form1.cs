@@ -6,9 +6,7 @@ using System.Security.Principal;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Drawing;
-using LZ4;
 using System.Management;
-using DW1;
 //Version1.3.3
 
 namespace PS2Lunch
