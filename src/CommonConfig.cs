@@ -29,6 +29,11 @@ namespace PS2Lunch {
 		public static bool isMemorycardAutoExport;
 		public static bool isSavedataOutputANK;
 		public static bool isTranslateWithGoogle;
+		/// <summary>
+		/// The translation web service that isTranslateWithGoogle sends Japanese save titles to;
+		/// the title is appended to it.
+		/// </summary>
+		public static string TranslateURL;
 		public static bool isMemorycardBackup;
 		public static bool isExportOverwriteCheck;
 		public static bool isImportUseTimestamp;

@@ -230,6 +230,8 @@ namespace PS2Lunch
         private const string constIniSavedataOverwriteCheck = "SavedataOverwriteCheck";
         private const string constIniSavedataOutputANK = "SavedataOutputANK";
         private const string constIniTranslateWithGoogle = "TranslateWithGoogle";
+        private const string constIniTranslateURL = "TranslateURL";
+        private const string constTranslateURLDefault = "https://translate.googleapis.com/translate_a/single?client=gtx&sl=ja&tl=en&dt=t&q=";
         private const string constIniMemorycardBackup = "MemorycardBackup";
         private const string constIniExportOverwriteCheck = "ExportOverwriteCheck";
         private const string constIniImportUseTimestamp = "ImportUseTimestamp";

@@ -672,6 +672,7 @@ namespace PS2Lunch {
                             PS2MML psMMLclass = new PS2MML(entriesE[0]);
                             psMMLclass.IsTranslateJPWin = CommonConfig.isSavedataOutputANK;
                             psMMLclass.IsTranslateWithGoogleAPI = CommonConfig.isTranslateWithGoogle;
+                            psMMLclass.TranslateURL = CommonConfig.TranslateURL;
                             psMMLclass.IsExportOverwriteCheck = CommonConfig.isExportOverwriteCheck;
                             if (psMMLclass.IsValid) {
                                 psMMLclass.exportAllPSU(settingDirectory + constSavefilesFolder);

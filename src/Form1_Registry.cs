@@ -351,6 +351,7 @@ namespace PS2Lunch {
 			} else {
 				CommonConfig.isTranslateWithGoogle = true;
 			}
+			CommonConfig.TranslateURL = tmpIni.GetIniString ("Setting", constIniTranslateURL, constTranslateURLDefault);
 
 			// memcardインポート時にバックアップを作るかどうか
 			s = tmpIni.GetIniString ("Setting", constIniMemorycardBackup, "1");
@@ -878,6 +879,7 @@ namespace PS2Lunch {
 			} else {
 				tmpIni.SetIniString ("Setting", constIniTranslateWithGoogle, "0");
 			}
+			tmpIni.SetIniString ("Setting", constIniTranslateURL, CommonConfig.TranslateURL);
 
 			// memcardインポート時にバックアップを作るかどうか
 			if ( CommonConfig.isMemorycardBackup ) {

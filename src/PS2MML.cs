@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 namespace PS2Lunch
@@ -40,6 +42,7 @@ namespace PS2Lunch
         public bool IsTranslateJPWin = false;
         public bool IsTranslateWithGoogleAPI = false;
         public bool IsExportOverwriteCheck = false;
+        public string TranslateURL = "";
         public string MsgStatus = "";
 
         /// <summary>
@@ -697,6 +700,10 @@ namespace PS2Lunch
         private string ExportName(string title)
         {
             string name = title;
+            if (IsTranslateWithGoogleAPI && IsJapanese(title))
+            {
+                name = Translate(title) ?? title;
+            }
             if (IsTranslateJPWin)
             {
                 name = ToANK(name);
@@ -712,6 +719,49 @@ namespace PS2Lunch
             return name.Trim();
         }
 
+        private static bool IsJapanese(string s)
+        {
+            foreach (char c in s)
+            {
+                if ((c >= '\u3040' && c <= '\u30FF') || (c >= '\u4E00' && c <= '\u9FFF') || (c >= '\uFF66' && c <= '\uFF9F'))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Sends text to the translation service at TranslateURL and gives its answer: the
+        /// translated pieces are the first strings of the answer's first array. Null when the
+        /// service can't be reached or answers nothing.
+        /// </summary>
+        private string Translate(string text)
+        {
+            try
+            {
+                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(TranslateURL + Uri.EscapeDataString(text));
+                request.Timeout = 5000;
+                string answer;
+                using (WebResponse response = request.GetResponse())
+                using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+                {
+                    answer = reader.ReadToEnd();
+                }
+                StringBuilder sb = new StringBuilder();
+                foreach (Match m in Regex.Matches(answer, "\\[\"((?:[^\"\\\\]|\\\\.)*)\",\\s*\"(?:[^\"\\\\]|\\\\.)*\""))
+                {
+                    sb.Append(Regex.Unescape(m.Groups[1].Value));
+                }
+                string translated = sb.ToString().Trim();
+                return translated.Length > 0 ? translated : null;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
         #region save file formats
 
         private bool ReadSaveFile(string extension, byte[] data, out SaveEntry dir, out List<SaveEntry> files)
@@ -722,6 +772,15 @@ namespace PS2Lunch
             {
                 case ".psu":
                     return ReadPSU(data, out dir, files);
+                case ".max":
+                    return ReadMAX(data, out dir, files);
+                case ".cbs":
+                    return ReadCBS(data, out dir, files);
+                case ".sps":
+                case ".xps":
+                    return ReadSPS(data, out dir, files);
+                case ".psv":
+                    return ReadPSV(data, out dir, files);
                 default:
                     MsgStatus = "Import of " + extension + " files is not supported.";
                     return false;
@@ -768,6 +827,220 @@ namespace PS2Lunch
                 files.Add(f);
             }
             return true;
+        }
+
+        /// <summary>
+        /// .max (Action Replay Max): a 92-byte header, then LZARI data holding per file its
+        /// length, name and data, each file starting where the offset + 8 is a multiple of 16.
+        /// </summary>
+        private bool ReadMAX(byte[] data, out SaveEntry dir, List<SaveEntry> files)
+        {
+            dir = null;
+            byte[] plain = null;
+            if (data.Length >= 92 && Encoding.ASCII.GetString(data, 0, 12) == "Ps2PowerSave")
+            {
+                using (MaxDriveLZARI lzari = new MaxDriveLZARI())
+                {
+                    plain = lzari.decompressMaxDriveLZARI(data);
+                }
+            }
+            if (plain == null)
+            {
+                MsgStatus = "The .max file is damaged.";
+                return false;
+            }
+            dir = new SaveEntry();
+            dir.Name = EntryName(data, 16, 32);
+            dir.Mode = constModeDir;
+            int count = BitConverter.ToInt32(data, 84);
+            int at = 0;
+            for (int i = 0; i < count; i++)
+            {
+                if (at + 36 > plain.Length)
+                {
+                    MsgStatus = "The .max file is damaged.";
+                    return false;
+                }
+                SaveEntry f = new SaveEntry();
+                int length = BitConverter.ToInt32(plain, at);
+                f.Name = EntryName(plain, at + 4, 32);
+                f.Mode = constModeFile;
+                at += 36;
+                if (length < 0 || at + length > plain.Length)
+                {
+                    MsgStatus = "The .max file is damaged.";
+                    return false;
+                }
+                f.Data = Slice(plain, at, length);
+                at += length;
+                at += (16 - (at + 8) % 16) % 16;
+                files.Add(f);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// .cbs (CodeBreaker): a header, then RC4-encrypted zlib data holding per file a 64-byte
+        /// header (times, size, mode, name) and its data.
+        /// </summary>
+        private bool ReadCBS(byte[] data, out SaveEntry dir, List<SaveEntry> files)
+        {
+            dir = null;
+            if (data.Length < 92 || Encoding.ASCII.GetString(data, 0, 4) != "CFU\0")
+            {
+                MsgStatus = "The .cbs file is damaged.";
+                return false;
+            }
+            int headerLength = BitConverter.ToInt32(data, 8);
+            int compressedLength = BitConverter.ToInt32(data, 16);
+            if (headerLength < 92 || compressedLength <= 0 || headerLength + compressedLength > data.Length)
+            {
+                MsgStatus = "The .cbs file is damaged.";
+                return false;
+            }
+            byte[] plain;
+            using (CodeBreakerRC4 rc4 = new CodeBreakerRC4())
+            {
+                plain = new CodeBreakerRFC1950().decompressRFC1950(rc4.decryptRC4(Slice(data, headerLength, compressedLength)));
+            }
+            if (plain == null)
+            {
+                MsgStatus = "The .cbs file is damaged.";
+                return false;
+            }
+            dir = new SaveEntry();
+            dir.Name = EntryName(data, 20, 32);
+            dir.Created = Slice(data, 52, 8);
+            dir.Modified = Slice(data, 60, 8);
+            dir.Mode = (ushort)BitConverter.ToUInt32(data, 76);
+            int at = 0;
+            while (at + 64 <= plain.Length)
+            {
+                SaveEntry f = new SaveEntry();
+                f.Created = Slice(plain, at, 8);
+                f.Modified = Slice(plain, at + 8, 8);
+                int length = BitConverter.ToInt32(plain, at + 16);
+                f.Mode = BitConverter.ToUInt16(plain, at + 20);
+                f.Name = EntryName(plain, at + 32, 32);
+                at += 64;
+                if (length < 0 || at + length > plain.Length)
+                {
+                    MsgStatus = "The .cbs file is damaged.";
+                    return false;
+                }
+                f.Data = Slice(plain, at, length);
+                at += length;
+                files.Add(f);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// .sps / .xps (SharkPort / X-Port): a header with three strings, the directory's header
+        /// and per file a header followed by its data.
+        /// </summary>
+        private bool ReadSPS(byte[] data, out SaveEntry dir, List<SaveEntry> files)
+        {
+            dir = null;
+            try
+            {
+                if (BitConverter.ToInt32(data, 0) != 13 || Encoding.ASCII.GetString(data, 4, 13) != "SharkPortSave")
+                {
+                    MsgStatus = "The SharkPort file is damaged.";
+                    return false;
+                }
+                int at = 17 + 4;
+                for (int i = 0; i < 3; i++)
+                {
+                    at += 4 + BitConverter.ToInt32(data, at);
+                }
+                at += 4;
+                int count;
+                dir = SharkPortEntry(data, ref at, out count);
+                for (int i = 0; i < count - 2; i++)
+                {
+                    int length;
+                    SaveEntry f = SharkPortEntry(data, ref at, out length);
+                    if (length < 0 || at + length > data.Length)
+                    {
+                        MsgStatus = "The SharkPort file is damaged.";
+                        return false;
+                    }
+                    f.Data = Slice(data, at, length);
+                    at += length;
+                    files.Add(f);
+                }
+                return true;
+            }
+            catch (ArgumentException)
+            {
+                MsgStatus = "The SharkPort file is damaged.";
+                return false;
+            }
+        }
+
+        private static SaveEntry SharkPortEntry(byte[] data, ref int at, out int length)
+        {
+            int headerLength = BitConverter.ToUInt16(data, at);
+            SaveEntry e = new SaveEntry();
+            e.Name = EntryName(data, at + 2, 64);
+            length = BitConverter.ToInt32(data, at + 66);
+            e.Mode = (ushort)((data[at + 78] << 8) | data[at + 79]);
+            e.Created = Slice(data, at + 82, 8);
+            e.Modified = Slice(data, at + 90, 8);
+            at += headerLength;
+            return e;
+        }
+
+        /// <summary>
+        /// .psv (a PS2 save exported by a PS3): a header, the directory's info, then per file
+        /// its info and the offset of its data.
+        /// </summary>
+        private bool ReadPSV(byte[] data, out SaveEntry dir, List<SaveEntry> files)
+        {
+            dir = null;
+            try
+            {
+                if (Encoding.ASCII.GetString(data, 0, 4) != "\0VSP" || BitConverter.ToInt32(data, 60) != 2)
+                {
+                    MsgStatus = "The .psv file is damaged or not a PS2 save.";
+                    return false;
+                }
+                int count = BitConverter.ToInt32(data, 64 + 36);
+                int at = 104;
+                dir = PsvEntry(data, at);
+                at += 56;
+                for (int i = 0; i < count; i++)
+                {
+                    SaveEntry f = PsvEntry(data, at);
+                    int length = BitConverter.ToInt32(data, at + 16);
+                    int offset = BitConverter.ToInt32(data, at + 56);
+                    if (length < 0 || offset < 0 || offset + length > data.Length)
+                    {
+                        MsgStatus = "The .psv file is damaged.";
+                        return false;
+                    }
+                    f.Data = Slice(data, offset, length);
+                    at += 60;
+                    files.Add(f);
+                }
+                return true;
+            }
+            catch (ArgumentException)
+            {
+                MsgStatus = "The .psv file is damaged.";
+                return false;
+            }
+        }
+
+        private static SaveEntry PsvEntry(byte[] data, int at)
+        {
+            SaveEntry e = new SaveEntry();
+            e.Created = Slice(data, at, 8);
+            e.Modified = Slice(data, at + 8, 8);
+            e.Mode = (ushort)BitConverter.ToUInt32(data, at + 20);
+            e.Name = EntryName(data, at + 24, 32);
+            return e;
         }
 
         #endregion

@@ -7,7 +7,7 @@ namespace PS2Lunch.Tests
 {
     public class ZlibTests
     {
-        static byte[] Zlib(byte[] data)
+        public static byte[] Zlib(byte[] data)
         {
             MemoryStream ms = new MemoryStream();
             ms.WriteByte(0x78);
