@@ -282,7 +282,7 @@ namespace PS2Lunch
 		/// <param name="idx"></param>
 		private void delayReadImg( string filename, int idx )
 		{
-			bitmap1 = new System.Drawing.Bitmap( filename );
+			bitmap1 = new System.Drawing.Bitmap( filename.Replace( '\\', Path.DirectorySeparatorChar ) );
 			bitmap1.SetResolution( 96f, 96f );
 			Size sz = bitmap1.Size;
 			// Wide image: scale to full width and centre vertically on a square canvas; e.g. a
@@ -484,8 +484,9 @@ namespace PS2Lunch
 					string[] directories = Directory.GetDirectories( ".\\Setting", "*", SearchOption.TopDirectoryOnly );
 					for ( int j = 0; j < directories.Length; j++ ) {
 						// Folders already loaded from the fast index are skipped by comparing the
-						// path from "Setting" onward with listSettingDir.
-						if ( !( listSettingDir.Contains( directories[j].Substring( directories[j].IndexOf( "Setting" ) ) ) ) && File.Exists( directories[j] + constSettingIni ) ) {
+						// path from "Setting" onward with listSettingDir, with "\" between the
+						// parts as the index holds it (Mono names a folder "Setting/Name").
+						if ( !( listSettingDir.Contains( directories[j].Substring( directories[j].IndexOf( "Setting" ) ).Replace( "/", "\\" ) ) ) && File.Exists( directories[j] + constSettingIni ) ) {
 							cIni ini = new cIni( directories[j] + constSettingIni );
 							string vTitle = ini.GetIniString( "Setting", constIniTitle, ini.GetIniString( "Setting", constIniTitleOld ) );
 							string vPCSX2Path = ini.GetIniString( "Setting", constIniPcsx2Path, ini.GetIniString( "Setting", constIniPcsx2PathOld ) );
@@ -533,7 +534,7 @@ namespace PS2Lunch
 							// A settings file with no title is ignored.
 							if ( vTitle.Length > 0 ) {
 								form5.labelINI = vTitle;
-								setProfile( vTitle, vPCSX2Path, vMemo1, vMemo2, vMemo3, vGenre, vSerial, vLastStart, directories[j].Substring( directories[j].IndexOf( "Setting" ) ), vMemcardGroup, vTree, ProfileNo, false, vMemorycardAutoExport, chk, resWidth, resHeight, resFrequency, resBitsPerPel );
+								setProfile( vTitle, vPCSX2Path, vMemo1, vMemo2, vMemo3, vGenre, vSerial, vLastStart, directories[j].Substring( directories[j].IndexOf( "Setting" ) ).Replace( "/", "\\" ), vMemcardGroup, vTree, ProfileNo, false, vMemorycardAutoExport, chk, resWidth, resHeight, resFrequency, resBitsPerPel );
 								treeMake( vTree );
 								ProfileNo++;
 							}

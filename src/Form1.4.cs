@@ -729,12 +729,14 @@ namespace PS2Lunch
                                 //-- downfileName --
                                 int ss = 1;
                                 string fileName0;
-                                fs[i] = fs[i].Substring(14);
+                                // GDI+ takes the paths below as they are, so each "\" becomes the
+                                // platform's separator ("\" on Windows, "/" under Mono).
+                                fs[i] = fs[i].Substring(14).Replace('\\', Path.DirectorySeparatorChar);
                                 // Picks the first free number, starting at 01. "D2" pads to two
                                 // digits, and numbers above 99 simply get three.
                                 while (true)
                                 {
-                                    fileName0 = nowDirectory + @"\ImageCatalogue\" + serial + "_" + ss.ToString("D2") + CommonConfig.ScreenShotExtension;
+                                    fileName0 = (nowDirectory + @"\ImageCatalogue\" + serial + "_" + ss.ToString("D2") + CommonConfig.ScreenShotExtension).Replace('\\', Path.DirectorySeparatorChar);
                                     if (!File.Exists(fileName0))
                                     {
                                         break;

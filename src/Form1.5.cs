@@ -770,7 +770,7 @@ namespace PS2Lunch
                             {
                                 try
                                 {
-                                    bitmap1 = new Bitmap(f[j]);
+                                    bitmap1 = new Bitmap(f[j].Replace('\\', Path.DirectorySeparatorChar));
                                     bitmap1.SetResolution(constImageSizeY, constImageSizeY);
                                     bitmap2 = new Bitmap(bitmap1, new Size(bitmap1.Size.Width * constImageSizeY / bitmap1.Height, constImageSizeY));
                                     // pbImages is used as a ring. Drawing starts at pbIndex, and
@@ -967,6 +967,7 @@ namespace PS2Lunch
             if (RunWithArgument == false)
             {
                 WriteMainSettingINI();
+                WriteProfilesFast();
             }
         }
 

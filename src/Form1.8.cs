@@ -862,6 +862,10 @@ namespace PS2Lunch
             }
             return itemCount;
         }
+        private void searchTextBox_TextChanged(object sender, EventArgs e)
+        {
+            searchViewHere();
+        }
         private void searchViewHere()
         {
             if (searchTextBox.Text.Length > 0)

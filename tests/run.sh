@@ -4,7 +4,7 @@ set -euo pipefail
 top=$(cd "$(dirname "$0")/.." && pwd)
 out="$top/tests/PS2Lunch.Tests/bin/Debug/net48"
 dotnet build "$top/tests/PS2Lunch.Tests/PS2Lunch.Tests.csproj" -nologo -v q
-gcc -shared -fPIC -O2 -o "$out/libuser32.so" "$top/stubs/user32/user32.c"
+bash "$top/stubs/build.sh" "$out"
 runner=$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3" -name xunit.console.exe -path '*net472*' | head -n 1)
 export MONO_IOMAP=all PATH="$top/stubs/bin:$PATH"
 cd "$out"
