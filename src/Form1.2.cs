@@ -714,16 +714,18 @@ namespace PS2Lunch
 					listSettingDir[vProfileNo] = listSettingDir[vProfileNo] + "_";
 				}
 				listSettingDir[vProfileNo] = "Setting\\" + listSettingDir[vProfileNo];
-				if ( Directory.Exists( listSettingDir[vProfileNo] ) || File.Exists( listSettingDir[vProfileNo] ) ) {
+				// The checks name the folder from nowDirectory: Mono maps the "\" of such a path,
+				// not of a bare relative one.
+				if ( Directory.Exists( nowDirectory + "\\" + listSettingDir[vProfileNo] ) || File.Exists( nowDirectory + "\\" + listSettingDir[vProfileNo] ) ) {
 					// When the name is taken, the first free suffix "(0)", "(1)", ... is appended.
 					for ( int i = 0; ; i++ ) {
-						if ( !( Directory.Exists( listSettingDir[vProfileNo] + "(" + i.ToString() + ")" ) ) && !( File.Exists( "Setting\\" + listSettingDir[vProfileNo] + "(" + i.ToString() + ")" ) ) ) {
+						if ( !( Directory.Exists( nowDirectory + "\\" + listSettingDir[vProfileNo] + "(" + i.ToString() + ")" ) ) && !( File.Exists( nowDirectory + "\\" + listSettingDir[vProfileNo] + "(" + i.ToString() + ")" ) ) ) {
 							listSettingDir[vProfileNo] = listSettingDir[vProfileNo] + "(" + i.ToString() + ")";
 							break;
 						}
 					}
 				}
-				Directory.CreateDirectory( listSettingDir[vProfileNo] );
+				Directory.CreateDirectory( nowDirectory + "\\" + listSettingDir[vProfileNo] );
 				//すでに Default が終わってたら、Default のデータコピー
 				if ( listTitle[vProfileNo] != constDefaultProfile ) {
 					for ( int i = 0; i < ProfileNo; i++ ) {

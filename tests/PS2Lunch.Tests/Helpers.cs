@@ -79,3 +79,58 @@ namespace PS2Lunch.Tests
         }
     }
 }
+
+namespace PS2Lunch.Tests
+{
+    using System.Collections.Generic;
+    using System.Windows.Forms;
+
+    /// <summary>
+    /// Answers the dialogs a job opens: each answer runs once on the first open form whose type
+    /// name matches, in the order given (MessageBoxForm for a message box).
+    /// </summary>
+    sealed class Answers : IDisposable
+    {
+        readonly Queue<KeyValuePair<string, Action<Form>>> queue = new Queue<KeyValuePair<string, Action<Form>>>();
+        readonly Timer timer = new Timer();
+        public readonly List<string> Seen = new List<string>();
+
+        public Answers Then(string formType, Action<Form> answer)
+        {
+            queue.Enqueue(new KeyValuePair<string, Action<Form>>(formType, answer));
+            return this;
+        }
+
+        public Answers()
+        {
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                if (queue.Count == 0) return;
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (f.GetType().Name == queue.Peek().Key && f.Visible)
+                    {
+                        Seen.Add(f.GetType().Name + ":" + f.Text);
+                        queue.Dequeue().Value(f);
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+        }
+
+        /// <summary>Ends a message box with the given result.</summary>
+        public static Action<Form> Press(DialogResult result)
+        {
+            return f => { f.DialogResult = result; f.Close(); };
+        }
+
+        public void Dispose()
+        {
+            timer.Stop();
+            timer.Dispose();
+            Assert.Empty(queue);
+        }
+    }
+}

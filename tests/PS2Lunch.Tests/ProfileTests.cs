@@ -1,0 +1,55 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace PS2Lunch.Tests
+{
+    public class ProfileTests
+    {
+        [Fact]
+        public void NewProfileIsSavedInItsOwnFolderAndListed()
+        {
+            using (ScratchFolder dir = new ScratchFolder())
+            using (Form1 form = new Form1(new string[0]))
+            {
+                using (new Answers().Then("Form3", f => { ((Form3)f).Title = "Gamma"; ((Form3)f).Serial = "SLPS-33333"; Priv.Call(f, "btOK_Click", null, null); }))
+                {
+                    Priv.Call(form, "btNewProfile_Click", null, null);
+                }
+                ListView view = Priv.Get<ListView>(form, "View1");
+                Assert.Equal("Gamma", view.SelectedItems.Cast<ListViewItem>().Single().Text);
+                string folder = Directory.GetDirectories(dir.Combine("Setting")).Single();
+                Assert.Equal("Gamma", new cIni(Path.Combine(folder, "setting.ini")).GetIniString("Setting", "Title"));
+                Assert.Equal("SLPS-33333", new cIni(Path.Combine(folder, "setting.ini")).GetIniString("Setting", "Serial"));
+            }
+        }
+
+        [Fact]
+        public void EditedProfileKeepsItsFolderAndDeletedOnesGo()
+        {
+            using (ScratchFolder dir = new ScratchFolder())
+            {
+                dir.Profile("GameA", "Title", "Alpha", "LastStart", "2026/01/01 10:00:00");
+                dir.Profile("GameB", "Title", "Beta");
+                using (Form1 form = new Form1(new string[0]))
+                {
+                    ListView view = Priv.Get<ListView>(form, "View1");
+                    using (new Answers().Then("Form3", f => { ((Form3)f).Title = "Alpha Two"; Priv.Call(f, "btOK_Click", null, null); }))
+                    {
+                        Priv.Call(form, "btChangeProfile_Click", null, null);
+                    }
+                    Assert.Equal("Alpha Two", new cIni(dir.Combine("Setting", "GameA", "setting.ini")).GetIniString("Setting", "Title"));
+                    Assert.Contains("Alpha Two", view.Items.Cast<ListViewItem>().Select(i => i.Text));
+
+                    using (new Answers().Then("MessageBoxForm", Answers.Press(DialogResult.OK)))
+                    {
+                        Priv.Call(form, "btDeleteProfile_Click", null, null);
+                    }
+                    Assert.Equal(new[] { "Beta" }, view.Items.Cast<ListViewItem>().Select(i => i.Text));
+                    Assert.False(Directory.Exists(dir.Combine("Setting", "GameA")));
+                }
+            }
+        }
+    }
+}
