@@ -3,7 +3,7 @@
 //   Reg import <file>         writes such a file's keys and values back
 // through Mono's registry (Microsoft.Win32.Registry). Mono eats the backslashes of an unquoted
 // argument (HKCU\Software\X arrives as HKCUSoftwareX), so a key that isn't found as given is
-// rebuilt by matching it against the keys that exist.
+// rebuilt by matching it against the keys that exist. File paths may use "\".
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -190,13 +190,13 @@ static class Reg
                 }
                 StringBuilder sb = new StringBuilder("Windows Registry Editor Version 5.00\r\n");
                 Export(key, hive + "\\" + path, sb);
-                File.WriteAllText(args[2], sb.Append("\r\n").ToString(), Encoding.Unicode);
+                File.WriteAllText(args[2].Replace('\\', '/'), sb.Append("\r\n").ToString(), Encoding.Unicode);
                 Console.WriteLine("The operation completed successfully.");
                 return 0;
             }
             if (args.Length == 2 && args[0].Equals("import", StringComparison.OrdinalIgnoreCase))
             {
-                return Import(args[1]);
+                return Import(args[1].Replace('\\', '/'));
             }
             Console.Error.WriteLine("ERROR: Invalid syntax. Use: Reg export KEY FILE | Reg import FILE");
             return 1;
