@@ -133,7 +133,9 @@ namespace PS2Lunch
                 {
                     // Arguments are: the emulator path, the target, the start offset and,
                     // optionally, "-R" to recurse into subfolders.
-                    System.Diagnostics.ProcessStartInfo p = new System.Diagnostics.ProcessStartInfo(".\\\\PS2LunchCDVD.exe", "\"" + Path.GetFullPath(CommonConfig.PCSX2Path) + "\" \"" + workFolder + "\" " + pStart.ToString() + (Subfolder ? " -R" : ""));
+                    // Named from nowDirectory (the current folder here): Mono starts a program by a
+                    // path with "\" only when the path is absolute.
+                    System.Diagnostics.ProcessStartInfo p = new System.Diagnostics.ProcessStartInfo(nowDirectory + "\\\\PS2LunchCDVD.exe", "\"" + Path.GetFullPath(CommonConfig.PCSX2Path) + "\" \"" + workFolder + "\" " + pStart.ToString() + (Subfolder ? " -R" : ""));
                     p.CreateNoWindow = true;
                     p.UseShellExecute = false;
 
@@ -480,6 +482,8 @@ namespace PS2Lunch
 
                                             skRegKey.SetValue("IsoFile", hexValue1, Microsoft.Win32.RegistryValueKind.Binary);
                                             skRegKey.SetValue("CurrentWorkingFolder", hexValue2, Microsoft.Win32.RegistryValueKind.Binary);
+                                            // Written out now, so the export in another process sees both values.
+                                            skRegKey.Flush();
                                             regExport(nowDirectory + "\\" + listSettingDir[ProfileNo]);
                                         }
 

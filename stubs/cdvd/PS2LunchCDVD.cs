@@ -101,6 +101,7 @@ static class PS2LunchCDVD
         int start = int.Parse(args[2]);
         bool recurse = args.Length > 3 && args[3] == "-R";
         string[] images = File.Exists(target) ? new[] { Path.GetFullPath(target) }
+            : !Directory.Exists(target) ? new string[0]
             : Directory.GetFiles(target, "*", recurse ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly)
                 .Where(f => Extensions.Contains(Path.GetExtension(f).ToLower()))
                 .Select(Path.GetFullPath).OrderBy(f => f, StringComparer.Ordinal).ToArray();

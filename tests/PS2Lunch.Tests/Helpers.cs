@@ -113,7 +113,9 @@ namespace PS2Lunch.Tests
                     if (f.GetType().Name == queue.Peek().Key && f.Visible)
                     {
                         Seen.Add(f.GetType().Name + ":" + f.Text);
-                        queue.Dequeue().Value(f);
+                        // Posted, so that a dialog the answer opens doesn't block this timer.
+                        Action<Form> answer = queue.Dequeue().Value;
+                        f.BeginInvoke(answer, f);
                         return;
                     }
                 }
