@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -22,6 +23,36 @@ namespace PS2Lunch.Tests
                 string folder = Directory.GetDirectories(dir.Combine("Setting")).Single();
                 Assert.Equal("Gamma", new cIni(Path.Combine(folder, "setting.ini")).GetIniString("Setting", "Title"));
                 Assert.Equal("SLPS-33333", new cIni(Path.Combine(folder, "setting.ini")).GetIniString("Setting", "Serial"));
+            }
+        }
+
+        [Fact]
+        public void CatalogueSearchFillsTheNewProfile()
+        {
+            using (ScratchFolder dir = new ScratchFolder())
+            using (Form1 form = new Form1(new string[0]))
+            {
+                File.WriteAllText(dir.Combine("catalogue.txt"), "UTF-8\nSLUS-12345\tAlpha Saga\tRPG\t2003/01/01\nSLES-50001\tBeta Quest\tAction\t2004/02/02\n");
+                using (new Answers()
+                    .Then("Form3", f => Priv.Call(f, "btSearch_Click", null, EventArgs.Empty))
+                    .Then("Form4", f =>
+                    {
+                        Priv.Get<TextBox>(f, "tSearch").Text = "saga";
+                        Priv.Call(f, "btSearch_Click", null, EventArgs.Empty);
+                        DataGridView grid = Priv.Get<DataGridView>(f, "Grid2");
+                        Assert.Equal(1, grid.RowCount);
+                        grid.Rows[0].Selected = true;
+                        Priv.Get<ComboBox>(f, "comboBox1").SelectedIndex = 1;
+                        Priv.Call(f, "btSettei_Click", null, EventArgs.Empty);
+                    })
+                    .Then("Form3", f => Priv.Call(f, "btOK_Click", null, EventArgs.Empty)))
+                {
+                    Priv.Call(form, "btNewProfile_Click", null, null);
+                }
+                string ini = Path.Combine(Directory.GetDirectories(dir.Combine("Setting")).Single(), "setting.ini");
+                Assert.Equal("Alpha Saga", new cIni(ini).GetIniString("Setting", "Title"));
+                Assert.Equal("SLUS-12345", new cIni(ini).GetIniString("Setting", "Serial"));
+                Assert.Equal("RPG", new cIni(ini).GetIniString("Setting", "Genre"));
             }
         }
 
