@@ -2804,7 +2804,7 @@ namespace PS2Lunch
 		private void button1_Click(object sender, System.EventArgs e)
 		{
 			// With the 1000 ms interval this counts down about 10 seconds. At 0, timer1_Tick
-			// disposes form5, which ends ShowDialog. The timer keeps running to -11, about 11 more
+			// closes form5, which ends ShowDialog. The timer keeps running to -11, about 11 more
 			// seconds, before it clears assignKey and stops.
 			timerCnt = 10;
 			using (form5 = new Form5()) {
@@ -2838,9 +2838,9 @@ namespace PS2Lunch
 			if (timerCnt > 0) {
 				form5.labelINI2 =LocalizedMsg.msgPushJoypadButtons + LocalizedMsg.msgPushJoypadButtonsRecommend + ":" + timerCnt.ToString();
 			} else if (timerCnt == 0) {
-				// Disposing ends form5's ShowDialog, so button1_Click goes on to read the pressed
-				// buttons.
-				form5.Dispose();
+				// Closing ends form5's ShowDialog (and gives this dialog back its input under Mono
+				// too), so button1_Click goes on to read the pressed buttons; its using disposes it.
+				form5.Close();
 			} else if (timerCnt < -10) {
 				CommonConfig.assignKey = 0;
 				timer1.Enabled = false;
