@@ -971,7 +971,6 @@ namespace PS2Lunch
             if (RunWithArgument == false)
             {
                 WriteMainSettingINI();
-                WriteProfilesFast();
             }
         }
 

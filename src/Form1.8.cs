@@ -101,10 +101,13 @@ namespace PS2Lunch
                 if (result == DialogResult.OK)
                 {
                     // Copies the settings kept from the last run into the folder of game
-                    // lastDataTno, overwriting, then exports the registry settings there too.
+                    // lastDataTno, overwriting: the ini files and the registry export kept beside them.
                     copyIniFiles(nowDirectory + @"\last\p_inis", nowDirectory + @"\" + listSettingDir[lastDataTno] + constP_inisFolder, true, true);
                     copyIniFiles(nowDirectory + @"\last\m_inis", nowDirectory + @"\" + listSettingDir[lastDataTno] + constM_inisFolder, true, true);
-                    regExport(nowDirectory + @"\" + listSettingDir[lastDataTno]);
+                    if (File.Exists(nowDirectory + constlastFolder + constPS2EpluginReg))
+                    {
+                        File.Copy(nowDirectory + constlastFolder + constPS2EpluginReg, nowDirectory + @"\" + listSettingDir[lastDataTno] + constPS2EpluginReg, true);
+                    }
                     // The menu item and the matching context-menu entry at index 2 are disabled
                     // and the flag cleared, so the same last data cannot be saved twice.
                     saveLastConfigToolStripMenuItem.Enabled = false;
@@ -135,7 +138,7 @@ namespace PS2Lunch
             bool[] nowButtons = new bool[128];
             INPUT[] buffer = new INPUT[4];
             //カーソル移動の初速加速
-            int nowSpeed = 5;
+            int nowSpeed = CommonConfig.JoypadSensitivity;
 
             //接続中のジョイパッドが無ければチェックする
             if (joystick == null && controller == null && joypadCheckCnt <= 0)
@@ -243,8 +246,8 @@ namespace PS2Lunch
                     // negative one, switches that action off instead of indexing past the array.
                     if (CommonConfig.buttons[CommonConfig.JoypadSpeedUp])
                     {
-                        // Integer math on a base of 5. SpeedUpMultiplier 11 gives 5 * 20 / 10 = 10
-                        // pixels per tick, and 1 gives 5.
+                        // Integer math on a base of JoypadSensitivity (5 by default). With 5,
+                        // SpeedUpMultiplier 11 gives 5 * 20 / 10 = 10 pixels per tick, and 1 gives 5.
                         nowSpeed = nowSpeed * (CommonConfig.SpeedUpMultiplier + 9) / 10;
                     }
                 }

@@ -49,6 +49,11 @@ namespace PS2Lunch {
                     listItem = View1.SelectedItems[0];
                     btNormalStart.HideDropDown();
                     this.Visible = false;
+                    // A start by mouse runs inside the click, and Mono keeps the pointer grabbed
+                    // until the click handler returns: taking the capture and letting it go frees
+                    // the pointer for the emulator's and the kill helper's windows.
+                    Capture = true;
+                    Capture = false;
                 } else {
                     listItem = View1.Items[0];
                 }

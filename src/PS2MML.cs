@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -519,8 +520,11 @@ namespace PS2Lunch
                 rootChain.Add(added);
             }
 
+            // "." names where the folder stands: its parent's first cluster (the root's, 0) and
+            // its slot in the parent.
             byte[] dirData = new byte[(files.Count + 2) * constEntrySize];
             MakeEntry(constModeDir, 0, dir.Created, 0, dir.Modified, ".").CopyTo(dirData, 0);
+            BitConverter.GetBytes(slot).CopyTo(dirData, 0x14);
             MakeEntry(constModeDir, 0, dir.Created, 0, dir.Modified, "..").CopyTo(dirData, constEntrySize);
             for (int i = 0; i < files.Count; i++)
             {
@@ -616,14 +620,21 @@ namespace PS2Lunch
 
                 string fileName = ExportName(title.Length > 0 ? title : dirName);
                 string target = Path.Combine(folder, fileName + ".psu");
+                byte[] bytes = psu.ToArray();
                 if (IsExportOverwriteCheck)
                 {
-                    for (int n = 2; File.Exists(target); n++)
+                    // A unique name keeps a different earlier export; the same save exported
+                    // before keeps its file.
+                    for (int n = 2; File.Exists(target) && !Enumerable.SequenceEqual(File.ReadAllBytes(target), bytes); n++)
                     {
                         target = Path.Combine(folder, fileName + " (" + n.ToString() + ").psu");
                     }
                 }
-                File.WriteAllBytes(target, psu.ToArray());
+                File.WriteAllBytes(target, bytes);
+                // No newer than the card it came from, so the next start's import of save files
+                // newer than the card passes it over.
+                File.SetCreationTime(target, File.GetLastWriteTime(memcardPath));
+                File.SetLastWriteTime(target, File.GetLastWriteTime(memcardPath));
             }
         }
 
@@ -910,9 +921,21 @@ namespace PS2Lunch
             }
             dir = new SaveEntry();
             dir.Name = EntryName(data, 20, 32);
-            dir.Created = Slice(data, 52, 8);
-            dir.Modified = Slice(data, 60, 8);
+            // A header may leave the folder's mode and times at 0: then an ordinary save folder,
+            // made now.
             dir.Mode = (ushort)BitConverter.ToUInt32(data, 76);
+            if ((dir.Mode & constModeExists) == 0 || (dir.Mode & constModeDirectory) == 0)
+            {
+                dir.Mode = constModeDir;
+            }
+            if (BitConverter.ToInt64(data, 52) != 0)
+            {
+                dir.Created = Slice(data, 52, 8);
+            }
+            if (BitConverter.ToInt64(data, 60) != 0)
+            {
+                dir.Modified = Slice(data, 60, 8);
+            }
             int at = 0;
             while (at + 64 <= plain.Length)
             {

@@ -7,7 +7,7 @@ stubs=$(cd "$(dirname "$0")" && pwd)
 dest=${1:?folder}
 mkdir -p "$dest" "$stubs/.build"
 gcc -shared -fPIC -O2 -o "$dest/libuser32.so" "$stubs/user32/user32.c"
-mcs -nologo -target:winexe -out:"$dest/PS2LunchKill.exe" -r:System.Windows.Forms -r:System.Drawing "$stubs/kill/PS2LunchKill.cs"
+mcs -nologo -target:winexe -out:"$dest/PS2LunchKill.exe" -r:System.Windows.Forms -r:System.Drawing "$stubs/kill/PS2LunchKill.cs" "$stubs/joypad/SharpDX.cs"
 mcs -nologo -out:"$dest/PS2LunchCDVD.exe" "$stubs/cdvd/PS2LunchCDVD.cs"
 mcs -nologo -out:"$stubs/.build/Reg.exe" "$stubs/reg/Reg.cs"
 mcs -nologo -out:"$stubs/.build/pcsx2.exe" -r:System.Drawing "$stubs/emulator/Emulator.cs"

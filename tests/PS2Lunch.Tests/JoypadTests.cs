@@ -13,7 +13,7 @@ namespace PS2Lunch.Tests
         {
             using (ScratchFolder dir = new ScratchFolder())
             {
-                File.WriteAllText(dir.Combine("setting.ini"), "[Setting]\nJoypadUse=1\nJoypadMoveRight=13\nJoypadMoveDown=14\nJoypadSpeedUp=-1\nJoypadSpeedDown=-1\n");
+                File.WriteAllText(dir.Combine("setting.ini"), "[Setting]\nJoypadUse=1\nJoypadSensitivity=30\nJoypadMoveRight=13\nJoypadMoveDown=14\nJoypadSpeedUp=-1\nJoypadSpeedDown=-1\n");
                 Environment.SetEnvironmentVariable("PS2LUNCH_USER32_LOG", dir.Combine("user32.log"));
                 SharpDX.DirectInput.JoypadStandIn.StateFile = dir.Combine("joypad.txt");
                 using (Form1 form = new Form1(new string[0]))
@@ -26,8 +26,10 @@ namespace PS2Lunch.Tests
                     Priv.Set(form, "joypadCheckCnt", 0);
                     Priv.Call(form, "timer2_Tick", null, EventArgs.Empty);
                     Assert.Equal(0, CommonConfig.controllerType);
-                    Assert.True(Cursor.Position.X > 100, Cursor.Position.ToString());
-                    Assert.Equal(100, Cursor.Position.Y);
+                    Assert.Equal(new Point(130, 100), Cursor.Position);
+                    CommonConfig.JoypadSensitivity = 1;
+                    Priv.Call(form, "timer2_Tick", null, EventArgs.Empty);
+                    Assert.Equal(new Point(131, 100), Cursor.Position);
 
                     CommonConfig.JoypadUse = 2;
                     File.WriteAllText(dir.Combine("joypad.txt"), "14");

@@ -57,6 +57,7 @@ namespace PS2Lunch.Tests
         static byte[] NoClusters(byte[] psu)
         {
             Array.Clear(psu, 0x10, 4);
+            Array.Clear(psu, 512 + 0x14, 4);
             for (int at = 1536; at < psu.Length; at += 512 + (BitConverter.ToInt32(psu, at + 4) + 1023) / 1024 * 1024)
             {
                 Array.Clear(psu, at + 0x10, 4);
@@ -100,6 +101,10 @@ namespace PS2Lunch.Tests
                 again.exportAllPSU(dir.Combine("out"));
                 string exported = Directory.GetFiles(dir.Combine("out")).Single();
                 Assert.Equal("Game RPG Data_1.psu", Path.GetFileName(exported));
+                // "." holds the save's slot in the root (the first after "." and ".."); the
+                // export is no newer than the card.
+                Assert.Equal(2, BitConverter.ToInt32(File.ReadAllBytes(exported), 512 + 0x14));
+                Assert.True(File.GetLastWriteTime(exported) <= File.GetLastWriteTime(card));
                 Assert.Equal(psu, NoClusters(File.ReadAllBytes(exported)));
 
                 // The same directory name replaces the save; a unique export name keeps the file.
@@ -109,6 +114,8 @@ namespace PS2Lunch.Tests
                 again.IsExportOverwriteCheck = true;
                 again.exportAllPSU(dir.Combine("out"));
                 Assert.Equal(new[] { "BASLUS-12345GAME.psu", "Game RPG Data_1.psu" }, Directory.GetFiles(dir.Combine("out")).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal));
+                again.exportAllPSU(dir.Combine("out"));
+                Assert.Equal(2, Directory.GetFiles(dir.Combine("out")).Length);
                 again.IsExportOverwriteCheck = false;
                 again.exportAllPSU(dir.Combine("out"));
                 Assert.Equal(2, Directory.GetFiles(dir.Combine("out")).Length);

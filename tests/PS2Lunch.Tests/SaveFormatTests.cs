@@ -72,11 +72,8 @@ namespace PS2Lunch.Tests
             Put(ms, (int)plain.Length);
             Put(ms, packed.Length);
             Put(ms, Name(Dir, 32));
-            Put(ms, Tod(1));
-            Put(ms, Tod(2));
-            Put(ms, new byte[8]);
-            Put(ms, 0x8427);
-            Put(ms, new byte[12]);
+            // As CodeBreaker's own files may: no folder mode, no times.
+            Put(ms, new byte[8 + 8 + 8 + 4 + 12]);
             Put(ms, new byte[0x128 - 92]);
             Put(ms, packed);
             return ms.ToArray();
@@ -178,6 +175,9 @@ namespace PS2Lunch.Tests
                 mml.exportAllPSU(dir.Combine("out"));
                 byte[] psu = File.ReadAllBytes(Directory.GetFiles(dir.Combine("out")).Single());
                 Assert.Equal(Dir, Encoding.ASCII.GetString(psu, 0x40, Dir.Length));
+                Assert.Equal(0x8427, BitConverter.ToUInt16(psu, 0));
+                Assert.NotEqual(0, BitConverter.ToInt64(psu, 0x08));
+                Assert.NotEqual(0, BitConverter.ToInt64(psu, 0x18));
                 Assert.Equal(4, BitConverter.ToInt32(psu, 4));
                 Assert.Equal("icon.sys", Encoding.ASCII.GetString(psu, 1536 + 0x40, 8));
                 Assert.Equal(Icon, psu.Skip(2048).Take(Icon.Length));

@@ -86,11 +86,33 @@ namespace PS2Lunch.Tests
                     Priv.Call(form, "btUpdateStart_Click", null, EventArgs.Empty);
                 }
                 Assert.False(Directory.Exists(dir.Combine("Setting", "Game1", "p_inis")));
+                // The live registry is the backup restored after the game; the last game's own
+                // export is what goes into the profile.
+                using (Microsoft.Win32.RegistryKey gs = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\PS2Eplugin\\GS"))
+                {
+                    gs.SetValue("LastRun", "restored backup");
+                }
                 using (new Answers().Then("MessageBoxForm", Answers.Press(DialogResult.OK)))
                 {
                     Priv.Call(form, "saveLastConfigToolStripMenuItem_Click", null, EventArgs.Empty);
                 }
                 Assert.True(File.Exists(dir.Combine("Setting", "Game1", "p_inis", "PCSX2_ui.ini")));
+                Assert.Equal(File.ReadAllBytes(dir.Combine("last", "PS2Eplugin.reg")), File.ReadAllBytes(dir.Combine("Setting", "Game1", "PS2Eplugin.reg")));
+            }
+        }
+
+        [Fact]
+        public void TheJoypadExitButtonsEndTheGame()
+        {
+            using (ScratchFolder dir = Launcher("JoypadExitButtons=4,5,6"))
+            using (Form1 form = Window())
+            {
+                Environment.SetEnvironmentVariable("PCSX2_STANDIN_SECONDS", "60");
+                File.WriteAllText(dir.Combine("joypad.txt"), "6,5,4");
+                Stopwatch game = Stopwatch.StartNew();
+                Priv.Call(form, "btNormalStart_Click", null, EventArgs.Empty);
+                Environment.SetEnvironmentVariable("PCSX2_STANDIN_SECONDS", "1");
+                Assert.True(game.Elapsed.TotalSeconds < 20, game.Elapsed.ToString());
             }
         }
 
