@@ -836,7 +836,11 @@ namespace PS2Lunch
                 View1.EnsureVisible(k);
                 View1.Items[k].Focused = true;
             }
-            View1.Focus();
+            // A match selected while the user types in the search box leaves the focus there.
+            if (!searchTextBox.Focused)
+            {
+                View1.Focus();
+            }
 
             dummyPictureBox_Hide();
         }

@@ -102,6 +102,9 @@ namespace PS2Lunch
 		private void TView1_BeforeLabelEdit(object sender, NodeLabelEditEventArgs e)
 		{
 			EditNode=e.Node;
+			// Under Mono the edit of a selected node can begin before TView1_MouseDown turns
+			// LabelEdit off for the root.
+			e.CancelEdit = e.Node.FullPath == LocalizedMsg.treeAllGames;
 		}
 		
 		private void TView1_AfterSelect(object sender, TreeViewEventArgs e)
@@ -115,6 +118,8 @@ namespace PS2Lunch
 				befselectTag=befselectTag+"\\"+View1.SelectedItems[i].SubItems[0].Tag.ToString()+"\\";
 			}
 			View1.Items.Clear();
+			// The node chosen now is the one new profiles go under ("" for all games).
+			selectedTree = TView1.SelectedNode.FullPath == LocalizedMsg.treeAllGames ? "" : TView1.SelectedNode.FullPath;
 			if(TView1.SelectedNode.FullPath==LocalizedMsg.treeAllGames)
 			{
 				for(i=0; i<ProfileNo; i++)
@@ -266,7 +271,9 @@ namespace PS2Lunch
 						//１つだけの場合
 						selecttag=mouseDownItem.SubItems[0].Tag.ToString()+"\t";
 					}
-					TView1.DoDragDrop(selecttag, DragDropEffects.All);
+					// Started after the list's own mouse handling: Mono's ListView goes on using the
+					// pressed row's index after this handler, and a drop rebuilds the list.
+					BeginInvoke((MethodInvoker)delegate { TView1.DoDragDrop(selecttag, DragDropEffects.All); });
 					// Resetting the point prevents a second drag from starting during the same
 					// press.
 					mouseDownPoint = Point.Empty;

@@ -1015,6 +1015,9 @@ namespace PS2Lunch
             else if (!searchPanel.Visible && e.KeyCode == Keys.F && (ModifierKeys & Keys.Control) == Keys.Control)
             {
                 searchPanel.Visible = true;
+                // Mono lays out no hidden control: the panel takes the window's width here, as its
+                // anchors ask.
+                searchPanel.Width = ClientSize.Width;
                 View1SizeSetting(vOpen);
                 searchTextBox.Focus();
                 searchTextBox.SelectAll();

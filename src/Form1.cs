@@ -654,7 +654,9 @@ namespace PS2Lunch
                     dummyPictureBox.BringToFront();
                     dummyPictureBox.Visible = true;
                     // The "0" text only triggers the tooltip, and the owner-draw handler paints
-                    // the image instead of the text. The image stays shown for 5000 ms.
+                    // the image instead of the text. The image stays shown for 5000 ms: Mono's
+                    // ToolTip shows the box's own tip again after this and keeps it AutoPopDelay.
+                    toolTip1.AutoPopDelay = 5000;
                     toolTip1.Show("0", dummyPictureBox, offsetX, offsetY, 5000);
                     return;
                 }

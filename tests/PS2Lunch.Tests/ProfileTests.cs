@@ -12,17 +12,26 @@ namespace PS2Lunch.Tests
         public void NewProfileIsSavedInItsOwnFolderAndListed()
         {
             using (ScratchFolder dir = new ScratchFolder())
-            using (Form1 form = new Form1(new string[0]))
             {
-                using (new Answers().Then("Form3", f => { ((Form3)f).Title = "Gamma"; ((Form3)f).Serial = "SLPS-33333"; Priv.Call(f, "btOK_Click", null, null); }))
+                // Last session ended in a category; this one makes the profile under All Games.
+                File.WriteAllText(dir.Combine("setting.ini"), "[Setting]\nTreeView=1\nSelectedTree=Racing\n");
+                dir.Profile("Racer", "Title", "Racer", "Tree", "\\\\\\Racing");
+                using (Form1 form = new Form1(new string[0]))
                 {
-                    Priv.Call(form, "btNewProfile_Click", null, null);
+                    TreeView tree = Priv.Get<TreeView>(form, "TView1");
+                    form.Show();
+                    tree.SelectedNode = tree.Nodes[0];
+                    using (new Answers().Then("Form3", f => { ((Form3)f).Title = "Gamma"; ((Form3)f).Serial = "SLPS-33333"; Priv.Call(f, "btOK_Click", null, null); }))
+                    {
+                        Priv.Call(form, "btNewProfile_Click", null, null);
+                    }
+                    ListView view = Priv.Get<ListView>(form, "View1");
+                    Assert.Equal("Gamma", view.SelectedItems.Cast<ListViewItem>().Single().Text);
+                    string ini = dir.Combine("Setting", "Gamma", "setting.ini");
+                    Assert.Equal("Gamma", new cIni(ini).GetIniString("Setting", "Title"));
+                    Assert.Equal("SLPS-33333", new cIni(ini).GetIniString("Setting", "Serial"));
+                    Assert.Equal("", new cIni(ini).GetIniString("Setting", "Tree"));
                 }
-                ListView view = Priv.Get<ListView>(form, "View1");
-                Assert.Equal("Gamma", view.SelectedItems.Cast<ListViewItem>().Single().Text);
-                string folder = Directory.GetDirectories(dir.Combine("Setting")).Single();
-                Assert.Equal("Gamma", new cIni(Path.Combine(folder, "setting.ini")).GetIniString("Setting", "Title"));
-                Assert.Equal("SLPS-33333", new cIni(Path.Combine(folder, "setting.ini")).GetIniString("Setting", "Serial"));
             }
         }
 

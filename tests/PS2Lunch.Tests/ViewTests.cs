@@ -98,11 +98,16 @@ namespace PS2Lunch.Tests
                 Priv.Call(form, "View1_Sort", 0);
                 if (view.Sorting != SortOrder.Ascending) Priv.Call(form, "View1_Sort", 0);
                 Priv.Get<Panel>(form, "searchPanel").Visible = true;
+                form.Show();
+                box.Focus();
                 box.Text = "a";
                 Assert.Equal("1 / 3", count.Text);
                 box.Text = "ga";
                 Assert.Equal("Gamma", view.SelectedItems.Cast<ListViewItem>().Single().Text);
                 Assert.Equal("1 / 1", count.Text);
+                // The selection's own refresh leaves the typing where it is.
+                Priv.Call(form, "timer3_Tick", null, EventArgs.Empty);
+                Assert.True(box.Focused);
                 box.Text = "a";
                 Priv.Call(form, "btSearchNext_Click", null, EventArgs.Empty);
                 Assert.Equal("Alpha", view.SelectedItems.Cast<ListViewItem>().Single().Text);
