@@ -4,6 +4,12 @@
 // (the keys the launcher's getMemcards reads, in <exe folder>\inis and ~/PCSX2/inis), writes a
 // save state into sstates\ and a screenshot into snaps\ beside the exe, records its last run in
 // the plugins' registry key (HKCU\Software\PS2Eplugin\GS), then exits.
+// Like a set-up emulator it keeps its plugins' settings in HKCU\Software\PS2Eplugin: the CDVD
+// plugin's image settings (CDVD\CDVDiso, IsoFile and CurrentWorkingFolder, 256-byte paths) are
+// made where missing and kept otherwise. "pcsx2.exe --setup" does that and, where inis\ beside
+// the exe holds no ini file yet, writes inis\pcsx2_ui.ini (the image lines CurrentIso and RunIso,
+// and memory card memcards\Mcd001.ps2), as the emulator's first-run setup would; the start
+// command runs it when it lays out the emulator.
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -48,9 +54,31 @@ static class Emulator
         }
     }
 
+    static void KeepPluginSettings()
+    {
+        using (Microsoft.Win32.RegistryKey iso = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\PS2Eplugin\\CDVD\\CDVDiso"))
+        {
+            foreach (string name in new[] { "IsoFile", "CurrentWorkingFolder" })
+            {
+                if (iso.GetValue(name) == null) iso.SetValue(name, new byte[256], Microsoft.Win32.RegistryValueKind.Binary);
+            }
+        }
+    }
+
     static void Main(string[] args)
     {
+        KeepPluginSettings();
         string exeFolder = Path.GetDirectoryName(Path.GetFullPath(System.Reflection.Assembly.GetExecutingAssembly().Location));
+        if (args.Length > 0 && args[0] == "--setup")
+        {
+            string inis = Directory.CreateDirectory(Path.Combine(exeFolder, "inis")).FullName;
+            Directory.CreateDirectory(Path.Combine(exeFolder, "memcards"));
+            if (Directory.GetFiles(inis, "*.ini").Length == 0)
+            {
+                File.WriteAllText(Path.Combine(inis, "pcsx2_ui.ini"), "CurrentIso=\nRunIso=\n[Folders]\nMemoryCards=" + Path.Combine(exeFolder, "memcards") + "\n[MemoryCards]\nSlot1_Filename=Mcd001.ps2\n");
+            }
+            return;
+        }
         int seconds;
         if (!int.TryParse(Environment.GetEnvironmentVariable("PCSX2_STANDIN_SECONDS"), out seconds)) seconds = 2;
         Thread.Sleep(seconds * 1000);

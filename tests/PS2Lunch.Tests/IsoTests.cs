@@ -54,16 +54,20 @@ namespace PS2Lunch.Tests
             {
                 string bin = Path.GetDirectoryName(typeof(IsoTests).Assembly.Location);
                 File.Copy(Path.Combine(bin, "PS2LunchCDVD.exe"), dir.Combine("PS2LunchCDVD.exe"));
+                // A new machine's emulator, set up as the start command lays it out.
+                Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree("Software\\PS2Eplugin", false);
                 Directory.CreateDirectory(dir.Combine("PCSX2"));
-                File.WriteAllText(dir.Combine("PCSX2", "pcsx2.exe"), "");
+                File.Copy(Path.GetFullPath(Path.Combine(bin, "../../../../../stubs/.build/pcsx2.exe")), dir.Combine("PCSX2", "pcsx2.exe"));
+                using (System.Diagnostics.Process setup = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono", "\"" + dir.Combine("PCSX2", "pcsx2.exe") + "\" --setup") { UseShellExecute = false }))
+                {
+                    Assert.True(setup.WaitForExit(30000));
+                }
                 File.WriteAllText(dir.Combine("PCSX2", "GameIndex.dbf"), "Serial = SLES-50001\nName   = Beta Quest\nRegion = PAL-E\n");
                 File.WriteAllText(dir.Combine("setting.ini"), "[Setting]\nPcsx2Path=" + dir.Combine("PCSX2", "pcsx2.exe") + "\n");
                 File.WriteAllText(dir.Combine("catalogue.txt"), "UTF-8\nSLUS-12345\tAlpha Saga\tRPG\t2003/01/01\n");
                 dir.Profile("Default", "Title", "Default");
                 Directory.CreateDirectory(dir.Combine("Setting", "Default", "p_inis"));
                 File.WriteAllText(dir.Combine("Setting", "Default", "p_inis", "pcsx2_ui.ini"), "[GameISO]\nCurrentIso=\nRunIso=\n");
-                File.WriteAllText(dir.Combine("Setting", "Default", "PS2Eplugin.reg"),
-                    "Windows Registry Editor Version 5.00\r\n\r\n[HKEY_CURRENT_USER\\Software\\PS2Eplugin\\CDVD\\CDVDiso]\r\n\"Mode\"=dword:00000001\r\n");
 
                 string isos = Directory.CreateDirectory(dir.Combine("isos")).FullName;
                 File.WriteAllBytes(Path.Combine(isos, "a.iso"), Iso("BOOT2 = cdrom0:\\SLUS_123.45;1\r\nVER = 1.00\r\n"));
