@@ -101,7 +101,8 @@ namespace PS2Lunch
                 if (result == DialogResult.OK)
                 {
                     // Copies the settings kept from the last run into the folder of game
-                    // lastDataTno, overwriting: the ini files and the registry export kept beside them.
+                    // lastDataTno, overwriting: the ini files and the registry export kept with
+                    // them.
                     copyIniFiles(nowDirectory + @"\last\p_inis", nowDirectory + @"\" + listSettingDir[lastDataTno] + constP_inisFolder, true, true);
                     copyIniFiles(nowDirectory + @"\last\m_inis", nowDirectory + @"\" + listSettingDir[lastDataTno] + constM_inisFolder, true, true);
                     if (File.Exists(nowDirectory + constlastFolder + constPS2EpluginReg))

@@ -2,8 +2,9 @@
 // emulator's path, the trigger ("Button", a hot key number or "None") and the joypad exit
 // buttons ("4,5,6", or "None"). It waits until the launcher kills it, and ends by itself, which
 // the launcher takes as the request to kill the emulator, when all the exit buttons are pressed
-// together on the joypad stand-in (stubs/joypad: joypad.txt beside this program, or PS2LUNCH_JOYPAD), or in "Button"
-// mode when its small window's button is clicked. Hot keys are not watched here.
+// together on the joypad stand-in (stubs/joypad: joypad.txt beside this program, or the file in
+// PS2LUNCH_JOYPAD), or in "Button" mode when its small window's button is clicked. Hot keys are
+// not watched here.
 using System;
 using System.Drawing;
 using System.Threading;
@@ -40,8 +41,8 @@ static class PS2LunchKill
     static void Main(string[] args)
     {
         string exitButtons = args.Length > 2 ? args[2] : "";
-        // The launcher starts it from the emulator's folder, by a path ending in "\PS2LunchKill.exe":
-        // a relative state file is the launcher's, beside this program.
+        // The launcher starts it from the emulator's folder, by a path ending in
+        // "\PS2LunchKill.exe": a relative state file is the launcher's, beside this program.
         string folder = System.IO.Path.GetDirectoryName(typeof(PS2LunchKill).Assembly.Location.Replace('\\', '/'));
         JoypadStandIn.StateFile = System.IO.Path.Combine(folder, JoypadStandIn.StateFile);
         if (args.Length > 1 && args[1] == "Button")
