@@ -582,6 +582,7 @@ namespace PS2Lunch
             }
             int rootCount;
             byte[] rootData = RootData(out rootCount);
+            DateTime cardTime = File.GetLastWriteTime(memcardPath);
             for (int i = 2; i < rootCount; i++)
             {
                 int at = i * constEntrySize;
@@ -633,8 +634,8 @@ namespace PS2Lunch
                 File.WriteAllBytes(target, bytes);
                 // No newer than the card it came from, so the next start's import of save files
                 // newer than the card passes it over.
-                File.SetCreationTime(target, File.GetLastWriteTime(memcardPath));
-                File.SetLastWriteTime(target, File.GetLastWriteTime(memcardPath));
+                File.SetCreationTime(target, cardTime);
+                File.SetLastWriteTime(target, cardTime);
             }
         }
 
