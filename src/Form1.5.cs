@@ -456,6 +456,7 @@ namespace PS2Lunch
                                         // edited. The backup is restored at the end so the user's
                                         // own registry state is preserved. Keep this export, edit,
                                         // import order.
+                                        if (!Directory.Exists(nowDirectory + constbkpFolder)) Directory.CreateDirectory(nowDirectory + constbkpFolder);
                                         regExport(nowDirectory + constbkpFolder);
                                         regImport(nowDirectory + "\\" + listSettingDir[ProfileNo]);
 

@@ -97,6 +97,8 @@ namespace PS2Lunch.Tests
                         Priv.Call(form, "btCreateProfilesFromIsoFile_Click", null, EventArgs.Empty);
                     }
                     Assert.Equal(new[] { "Alpha Saga", "Beta Quest", "c", "Default" }, view.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t, StringComparer.OrdinalIgnoreCase));
+                    // The live registry is put back after each profile, though no game made bkp\ yet.
+                    Assert.Equal(new byte[256], Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software\\PS2Eplugin\\CDVD\\CDVDiso").GetValue("IsoFile"));
                 }
             }
         }
