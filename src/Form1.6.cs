@@ -149,6 +149,10 @@ namespace PS2Lunch
 			View1.Sort();
 			TView1.SelectedNode.BackColor=SystemColors.Highlight;
 			TView1.SelectedNode.ForeColor=SystemColors.HighlightText;
+			// Mono paints the selected node itself and, without the focus, on the tree's own
+			// background in the node's ForeColor: there it takes the list's way, the control
+			// colour behind the list's text colour.
+			if(Type.GetType("Mono.Runtime")!=null) { TView1.HideSelection=false; TView1.SelectedNode.ForeColor=CommonConfig.Foreground; }
 			for(i=0; i<View1.Items.Count; i++)
 			{
 				if(befselectTag.IndexOf("\\"+View1.Items[i].SubItems[0].Tag.ToString()+"\\")!=-1)
@@ -342,6 +346,7 @@ namespace PS2Lunch
 					TView1.SelectedNode=node;
 					TView1.SelectedNode.BackColor=SystemColors.Highlight;
 					TView1.SelectedNode.ForeColor=SystemColors.HighlightText;
+					if(Type.GetType("Mono.Runtime")!=null) { TView1.HideSelection=false; TView1.SelectedNode.ForeColor=CommonConfig.Foreground; }
 					TView1.AfterSelect += new TreeViewEventHandler(TView1_AfterSelect);
 					buttonOnOff();
 				}

@@ -54,6 +54,9 @@ namespace PS2Lunch.Tests
 
                 tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Old");
                 Assert.Equal(new[] { "Beta" }, Titles(view));
+                // Mono draws the selected node without the focus in its ForeColor: the list's colours.
+                Assert.False(tree.HideSelection);
+                Assert.Equal(view.ForeColor, tree.SelectedNode.ForeColor);
 
                 Priv.Set(form, "nowSelectedNode", node);
                 Priv.Call(form, "deleteNode", null, EventArgs.Empty);
