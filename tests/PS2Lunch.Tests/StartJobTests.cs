@@ -26,7 +26,8 @@ namespace PS2Lunch.Tests
             File.Copy(Path.Combine(Top, "stubs", ".build", "pcsx2.exe"), dir.Combine("PCSX2", "pcsx2.exe"));
             Directory.CreateDirectory(dir.Combine("PCSX2", "memcards"));
             File.WriteAllText(dir.Combine("PCSX2", "inis", "PCSX2_ui.ini"), "[Folders]\nMemoryCards=" + dir.Combine("PCSX2", "memcards") + "\n[MemoryCards]\nSlot1_Filename=Mcd001.ps2\n");
-            File.WriteAllText(dir.Combine("setting.ini"), "[Setting]\nPcsx2Path=" + dir.Combine("PCSX2", "pcsx2.exe") + "\nCDVDFastStart=0\nUseKillPCSX2=0\n" + string.Join("\n", settings) + "\n");
+            // The first of two equal keys counts: the settings given come before the defaults.
+            File.WriteAllText(dir.Combine("setting.ini"), "[Setting]\n" + string.Join("\n", settings) + "\nPcsx2Path=" + dir.Combine("PCSX2", "pcsx2.exe") + "\nCDVDFastStart=0\nUseKillPCSX2=0\n");
             dir.Profile("Game1", "Title", "Game One", "Serial", "SLUS-12345", "LastStart", "2026/01/01 10:00:00");
             return dir;
         }
@@ -113,6 +114,32 @@ namespace PS2Lunch.Tests
                 Priv.Call(form, "btNormalStart_Click", null, EventArgs.Empty);
                 Environment.SetEnvironmentVariable("PCSX2_STANDIN_SECONDS", "1");
                 Assert.True(game.Elapsed.TotalSeconds < 20, game.Elapsed.ToString());
+            }
+        }
+
+        [Fact]
+        public void TheHotKeyEndsTheGameAndAnotherKeyDoesNot()
+        {
+            using (ScratchFolder dir = Launcher("UseKillPCSX2=2", "KillPCSX2HotKey=196684"))
+            using (Form1 form = Window())
+            {
+                Environment.SetEnvironmentVariable("PCSX2_STANDIN_SECONDS", "60");
+                // Pressed while the game runs, as from another window: Shift + Ctrl + K at 4 s,
+                // then the hot key, Shift + Ctrl + L, at 6 s.
+                System.Threading.Thread keys = new System.Threading.Thread(() =>
+                {
+                    foreach (string key in new[] { "ctrl+shift+k", "ctrl+shift+l" })
+                    {
+                        System.Threading.Thread.Sleep(key.EndsWith("k") ? 4000 : 2000);
+                        Process.Start(new ProcessStartInfo("xdotool", "key " + key) { UseShellExecute = false }).WaitForExit();
+                    }
+                });
+                Stopwatch game = Stopwatch.StartNew();
+                keys.Start();
+                Priv.Call(form, "btNormalStart_Click", null, EventArgs.Empty);
+                Environment.SetEnvironmentVariable("PCSX2_STANDIN_SECONDS", "1");
+                keys.Join();
+                Assert.InRange(game.Elapsed.TotalSeconds, 6, 12);
             }
         }
 
