@@ -532,6 +532,9 @@ namespace PS2Lunch
                 if (isofile.IndexOf("|") < 0)
                 {
                     this.Visible = true;
+                    // Mono restacked the list's header below its rows while the window was hidden;
+                    // laying the list out again now that it is shown brings the header back on top.
+                    if (Type.GetType("Mono.Runtime") != null) { View1.BeginUpdate(); View1.EndUpdate(); }
                     return;
                 }
                 else

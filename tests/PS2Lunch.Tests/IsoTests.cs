@@ -47,6 +47,37 @@ namespace PS2Lunch.Tests
             return length;
         }
 
+        [System.Runtime.InteropServices.DllImport("libX11")]
+        static extern IntPtr XOpenDisplay(IntPtr name);
+
+        [System.Runtime.InteropServices.DllImport("libX11")]
+        static extern int XQueryTree(IntPtr display, IntPtr window, out IntPtr root, out IntPtr parent, out IntPtr children, out int count);
+
+        static IntPtr Parent(IntPtr display, IntPtr window)
+        {
+            IntPtr root, parent, children;
+            int count;
+            XQueryTree(display, window, out root, out parent, out children, out count);
+            return parent;
+        }
+
+        /// <summary>
+        /// The list's column headers are drawn: among the list's X windows, in stacking order
+        /// (bottom first), the header's outer window is above the rows'.
+        /// </summary>
+        static void AssertHeaderShown(ListView view)
+        {
+            Application.DoEvents();
+            IntPtr display = XOpenDisplay(IntPtr.Zero), root, parent, children;
+            IntPtr header = Parent(display, Priv.Get<Control>(view, "header_control").Handle);
+            IntPtr rows = Parent(display, Priv.Get<Control>(view, "item_control").Handle);
+            int count;
+            XQueryTree(display, Parent(display, header), out root, out parent, out children, out count);
+            IntPtr[] stack = new IntPtr[count];
+            System.Runtime.InteropServices.Marshal.Copy(children, stack, 0, count);
+            Assert.True(Array.IndexOf(stack, rows) >= 0 && Array.IndexOf(stack, header) > Array.IndexOf(stack, rows));
+        }
+
         [Fact]
         public void ProfilesFromAnIsoFolderAndFromChosenFiles()
         {
@@ -83,6 +114,7 @@ namespace PS2Lunch.Tests
                     {
                         Priv.Call(form, "btCreateProfilesFromIsoFolder_Click", null, EventArgs.Empty);
                     }
+                    AssertHeaderShown(view);
                     Assert.Equal(new[] { "Alpha Saga", "Beta Quest", "Default" }, view.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t));
                     string alpha = Directory.GetDirectories(dir.Combine("Setting"), "Alpha*").Single();
                     Assert.Equal("SLUS-12345", new cIni(Path.Combine(alpha, "setting.ini")).GetIniString("Setting", "Serial"));
@@ -96,6 +128,7 @@ namespace PS2Lunch.Tests
                     {
                         Priv.Call(form, "btCreateProfilesFromIsoFile_Click", null, EventArgs.Empty);
                     }
+                    AssertHeaderShown(view);
                     Assert.Equal(new[] { "Alpha Saga", "Beta Quest", "c", "Default" }, view.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t, StringComparer.OrdinalIgnoreCase));
                     // The live registry is put back after each profile, though no game made bkp\ yet.
                     Assert.Equal(new byte[256], Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software\\PS2Eplugin\\CDVD\\CDVDiso").GetValue("IsoFile"));
