@@ -31,7 +31,7 @@ namespace PS2Lunch
             stream.inflateEnd();
 
             // Any other final result, such as a data error, yields null.
-            if (zResult == ZlibConst.Z_OK || zResult == ZlibConst.Z_OK || zResult == ZlibConst.Z_STREAM_END)
+            if (zResult == ZlibConst.Z_OK || zResult == ZlibConst.Z_BUF_ERROR || zResult == ZlibConst.Z_STREAM_END)
             {
                 // total_out counts bytes actually produced, trimming the unused buffer.
                 byte[] unCompressDatas = new byte[stream.total_out];

@@ -45,7 +45,7 @@ namespace PS2Lunch {
 			mask >>= 1;
 			if (mask == 0) {
 				// Past the end of the input this yields zero bits instead of throwing.
-				if (compresspointer + 1 >= dataBuffer.Length) return 0;
+				if (compresspointer >= dataBuffer.Length) return 0;
 				buffer = dataBuffer[compresspointer++];
 				mask = 128;
 			}
@@ -195,6 +195,7 @@ namespace PS2Lunch {
 			data_len = BitConverter.ToInt32(compressDatas, 88);
 			if (data_len < 0) return null;
 			compresspointer = 92;
+			high = Q4; low = 0; value = 0; mask = 0; buffer = 0;
 			StartDecode();
 			StartModel();
 			// Must be filled with the same bytes the encoder assumed, since early matches can

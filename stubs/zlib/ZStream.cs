@@ -42,7 +42,8 @@ namespace ComponentAce.Compression.Libs.zlib
         /// <summary>
         /// Inflates the whole zlib stream in next_in into next_out in one call. Gives
         /// Z_STREAM_END when the stream and its Adler-32 are good, Z_DATA_ERROR for a bad header,
-        /// bad deflate data or a wrong checksum, Z_BUF_ERROR when next_out can't hold it all.
+        /// bad deflate data or a wrong checksum, Z_BUF_ERROR when next_out can't hold it all
+        /// (next_out then holds what fitted).
         /// </summary>
         public int inflate(int flush)
         {
@@ -76,6 +77,9 @@ namespace ComponentAce.Compression.Libs.zlib
                         produced += n;
                         if (produced == avail_out && inflater.ReadByte() >= 0)
                         {
+                            total_out += produced;
+                            next_out_index += produced;
+                            avail_out = 0;
                             return ZlibConst.Z_BUF_ERROR;
                         }
                     }

@@ -33,10 +33,11 @@ namespace PS2Lunch.Tests
             MemoryStream plain = new MemoryStream();
             foreach (var f in new[] { Tuple.Create("icon.sys", Icon), Tuple.Create("DATA", Data) })
             {
+                // The data ends with the last file's bytes, so the stream's final byte is needed.
+                while (plain.Length > 0 && (plain.Length + 8) % 16 != 0) plain.WriteByte(0);
                 Put(plain, f.Item2.Length);
                 Put(plain, Name(f.Item1, 32));
                 Put(plain, f.Item2);
-                while ((plain.Length + 8) % 16 != 0) plain.WriteByte(0);
             }
             byte[] packed = new LzariLiterals().Encode(plain.ToArray());
             MemoryStream ms = new MemoryStream();
@@ -267,8 +268,6 @@ namespace PS2Lunch.Tests
             shifts++;
             Output(low < Q1 ? 0 : 1);
             for (int i = 0; i < 7; i++) PutBit(0);
-            output.WriteByte(0);
-            output.WriteByte(0);
             return output.ToArray();
         }
 
