@@ -33,6 +33,7 @@ namespace PS2Lunch {
             DEVMODE wkDevMode;
             wkInitDevMode = new DEVMODE();
             wkDevMode = new DEVMODE();
+            wkInitDevMode.dmSize = wkDevMode.dmSize = (short)Marshal.SizeOf(typeof(DEVMODE));
             // The timers are stopped for the whole session and re-enabled at the end only when
             // there is a window to return to.
             timer1.Enabled = false;

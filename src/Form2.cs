@@ -1297,8 +1297,8 @@ namespace PS2Lunch
 			this.tJoypadExitButtons.TabIndex = 41;
 			this.tJoypadExitButtons.TabStop = false;
 			this.tJoypadExitButtons.Enter += new System.EventHandler(this.tJoypadTextBox_Enter);
-			this.tJoypadExitButtons.KeyUp += new System.Windows.Forms.KeyEventHandler(this.tJoypadShiftTabKey_KeyUp);
-			this.tJoypadExitButtons.Leave += new System.EventHandler(this.tJoypadShiftTabKey_Leave);
+			this.tJoypadExitButtons.KeyUp += new System.Windows.Forms.KeyEventHandler(this.tJoypadExitButtons_KeyUp);
+			this.tJoypadExitButtons.Leave += new System.EventHandler(this.tJoypadExitButtons_Leave);
 			// 
 			// tJoypadShiftTabKey
 			// 
@@ -1586,6 +1586,7 @@ namespace PS2Lunch
 		public Form2()
 		{
 			DEVMODE vDevMode = new DEVMODE();
+			vDevMode.dmSize = (short)Marshal.SizeOf(typeof(DEVMODE));
 
 			//
 			// Windows フォーム デザイナ サポートに必要です。
@@ -2014,6 +2015,7 @@ namespace PS2Lunch
 		private void ResolutionComboboxSelect()
 		{
 			DEVMODE vDevMode = new DEVMODE();
+			vDevMode.dmSize = (short)Marshal.SizeOf(typeof(DEVMODE));
 
 			// Mode number -2 asks for the settings stored in the registry rather than the mode in
 			// effect (-1).
@@ -2205,6 +2207,7 @@ namespace PS2Lunch
 				tFontName.ForeColor = fd.Color;
 				tFontName.Text = fd.Font.Name;
 			}
+			fd.Dispose();
 		}
 
 		private void ChangeFont()
@@ -2640,6 +2643,15 @@ namespace PS2Lunch
 			}
 		}
 
+		private void tJoypadExitButtons_Leave(object sender, System.EventArgs e)
+		{
+			CommonConfig.assignKey = 0;
+			if (CommonConfig.lastReleasebutton != -1) {
+				tmpJoypadExitButtons = CommonConfig.lastReleasebutton.ToString();
+				JoypadButtonSet();
+			}
+		}
+
 		private void tJoypadMoveUp_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
 			// Escape sets the mapping to -1 and moves focus on. The Leave handler that follows
@@ -2730,6 +2742,15 @@ namespace PS2Lunch
 				tmpJoypadShiftTabKey = -1;
 				JoypadButtonSet();
 				this.SelectNextControl(tJoypadShiftTabKey, true, true, true, true);
+			}
+		}
+
+		private void tJoypadExitButtons_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
+		{
+			if (e.KeyCode == Keys.Escape) {
+				tmpJoypadExitButtons = "None";
+				JoypadButtonSet();
+				this.SelectNextControl(tJoypadExitButtons, true, true, true, true);
 			}
 		}
 

@@ -108,6 +108,7 @@ namespace PS2Lunch
 		public Form3()
 		{
 			DEVMODE vDevMode = new DEVMODE();
+			vDevMode.dmSize = (short)Marshal.SizeOf(typeof(DEVMODE));
 
 			InitializeComponent();
 
@@ -152,6 +153,9 @@ namespace PS2Lunch
 					DisplayInfo.Add(String.Format("{0,4}",1000 - vDevMode.dmBitsPerPel) + "a" + String.Format("{0,4}",vDevMode.dmPelsWidth) + "b" + String.Format("{0,4}",vDevMode.dmPelsHeight) + "c" + String.Format("{0,3}",vDevMode.dmDisplayFrequency) + "d" + String.Format("{0,2}",vDevMode.dmBitsPerPel));
 				}
 			}
+			// The preselection below compares with the mode stored in the registry, not the last
+			// one listed.
+			EnumDisplaySettings(null, -2, ref vDevMode);
 
 			// Sort 出力 
 			DisplayInfo.Sort();
@@ -840,6 +844,7 @@ namespace PS2Lunch
 		{
 			// 解像度情報取得
 			DEVMODE vDevMode = new DEVMODE();
+			vDevMode.dmSize = (short)Marshal.SizeOf(typeof(DEVMODE));
 			// -2 asks for the mode stored in the registry rather than the one currently in use.
 			EnumDisplaySettings(null, -2, ref vDevMode);
 

@@ -194,9 +194,9 @@ namespace PS2Lunch
 				// so Value is not null.
 				retTitle 	= Grid2.Rows[i].Cells[constColumnTitle].Value.ToString();
 				if (System.Threading.Thread.CurrentThread.CurrentUICulture.Name.StartsWith("ja") == true) {
+					retTitle = retTitle.Replace("〜", "～").Replace("−", "－").Replace("—", "－");
+
 					Encoding enc = System.Text.Encoding.GetEncoding("Shift_JIS");
-					// Unlike the other title cases, this one does no dash or tilde swap before the
-					// round trip.
 					retTitle = enc.GetString(enc.GetBytes(retTitle));
 				}
 				retSerial 	= Grid2.Rows[i].Cells[constColumnSerial].Value.ToString();

@@ -41,7 +41,7 @@ namespace PS2Lunch.Tests
             using (ScratchFolder dir = new ScratchFolder())
             using (Form1 form = new Form1(new string[0]))
             {
-                File.WriteAllText(dir.Combine("catalogue.txt"), "UTF-8\nSLUS-12345\tAlpha Saga\tRPG\t2003/01/01\nSLES-50001\tBeta Quest\tAction\t2004/02/02\n");
+                File.WriteAllText(dir.Combine("catalogue.txt"), "UTF-8\nSLUS-12345\tAlpha〜Saga\tRPG\t2003/01/01\nSLES-50001\tBeta Quest\tAction\t2004/02/02\n");
                 using (new Answers()
                     .Then("Form3", f => Priv.Call(f, "btSearch_Click", null, EventArgs.Empty))
                     .Then("Form4", f =>
@@ -52,14 +52,18 @@ namespace PS2Lunch.Tests
                         Assert.Equal(1, grid.RowCount);
                         grid.Rows[0].Selected = true;
                         Priv.Get<ComboBox>(f, "comboBox1").SelectedIndex = 1;
-                        Priv.Call(f, "btSettei_Click", null, EventArgs.Empty);
+                        // A Japanese UI swaps the wave dash for the full-width tilde that Shift_JIS holds.
+                        System.Globalization.CultureInfo ui = System.Threading.Thread.CurrentThread.CurrentUICulture;
+                        System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("ja-JP");
+                        try { Priv.Call(f, "btSettei_Click", null, EventArgs.Empty); }
+                        finally { System.Threading.Thread.CurrentThread.CurrentUICulture = ui; }
                     })
                     .Then("Form3", f => Priv.Call(f, "btOK_Click", null, EventArgs.Empty)))
                 {
                     Priv.Call(form, "btNewProfile_Click", null, null);
                 }
                 string ini = Path.Combine(Directory.GetDirectories(dir.Combine("Setting")).Single(), "setting.ini");
-                Assert.Equal("Alpha Saga", new cIni(ini).GetIniString("Setting", "Title"));
+                Assert.Equal("Alpha～Saga", new cIni(ini).GetIniString("Setting", "Title"));
                 Assert.Equal("SLUS-12345", new cIni(ini).GetIniString("Setting", "Serial"));
                 Assert.Equal("RPG", new cIni(ini).GetIniString("Setting", "Genre"));
             }

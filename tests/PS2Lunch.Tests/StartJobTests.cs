@@ -175,13 +175,23 @@ namespace PS2Lunch.Tests
                 {
                     spu2.SetValue("Volume", 80);
                 }
-                using (new Answers().Then("Form2", f => Priv.Call(f, "btOK_Click", null, EventArgs.Empty)).Then("MessageBoxForm", Answers.Press(DialogResult.OK)))
+                using (new Answers().Then("Form2", f =>
+                {
+                    // A joypad button released in the exit-buttons box sets the exit buttons.
+                    TextBox exitButtons = Priv.Get<TextBox>(f, "tJoypadExitButtons");
+                    Priv.Call(exitButtons, "OnEnter", EventArgs.Empty);
+                    CommonConfig.lastReleasebutton = 7;
+                    Priv.Call(exitButtons, "OnLeave", EventArgs.Empty);
+                    Priv.Call(f, "btOK_Click", null, EventArgs.Empty);
+                }).Then("MessageBoxForm", Answers.Press(DialogResult.OK)))
                 {
                     Priv.Call(form, "btDefaultProfile_Click", null, EventArgs.Empty);
                 }
                 Assert.True(File.Exists(dir.Combine("Setting", "Default", "p_inis", "PCSX2.ini")));
                 Assert.Contains("\"Volume\"=dword:00000050", File.ReadAllText(dir.Combine("Setting", "Default", "PS2Eplugin.reg"), System.Text.Encoding.Unicode));
                 Assert.Equal(dir.Combine("PCSX2", "pcsx2.exe"), new cIni(dir.Combine("setting.ini")).GetIniString("Setting", "Pcsx2Path"));
+                Assert.Equal("7", CommonConfig.JoypadExitButtons);
+                Assert.Equal(-1, CommonConfig.JoypadShiftTabKey);
 
                 ListView view = Priv.Get<ListView>(form, "View1");
                 foreach (ListViewItem item in view.Items) item.Selected = item.Text == "Game One";
