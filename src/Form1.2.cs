@@ -86,6 +86,7 @@ namespace PS2Lunch
 			while ( src.IndexOf( "\\\\\\" ) != -1 ) {
 				string nodePathFull = getFirstNodePath( src );
 				src = src.Substring( nodePathFull.Length );
+				isNodes = false;
 				int j = 0;
 				for ( ; j < NodesAll.Count; j++ ) {
 					// Substring(3) drops the three-backslash prefix so the entry can be compared
@@ -95,8 +96,6 @@ namespace PS2Lunch
 						break;
 					}
 				}
-				// isNodes is never reset inside the loop, so once one entry is found in NodesAll
-				// the later entries of the same path are not added.
 				if ( !isNodes ) {
 					string nodePath = "";
 					TreeNode tn = null;
@@ -341,8 +340,9 @@ namespace PS2Lunch
 			// 表示対象順にします。
 			int j = 0;
 			int k = View1.Items.Count - 1;
-			int x = View1.Left;
-			int y = View1.Top;
+			// GetItemAt takes the list's client coordinates.
+			int x = 0;
+			int y = 0;
 			if ( View1.View == System.Windows.Forms.View.Tile || View1.View == System.Windows.Forms.View.LargeIcon ) {
 				// If the top-left corner hits no item, it is probed again half an icon further in
 				// to find the first visible item.
@@ -353,20 +353,20 @@ namespace PS2Lunch
 				if ( View1.GetItemAt( x, y ) != null ) {
 					j = View1.GetItemAt( x, y ).Index;
 				}
-				x = View1.Right - 1;
-				y = View1.Bottom - 1;
+				x = View1.ClientSize.Width - 1;
+				y = View1.ClientSize.Height - 1;
 				// Scans from the bottom-right corner leftward in half-icon steps, then upward by
 				// an eighth of an icon, within about two icon heights, to find the last visible
 				// item.
-				while ( y > View1.Bottom - View1.LargeImageList.ImageSize.Height * 2 - 5 ) {
-					while ( x >= View1.Left && View1.GetItemAt( x, y ) == null ) {
+				while ( y > View1.ClientSize.Height - View1.LargeImageList.ImageSize.Height * 2 - 5 ) {
+					while ( x >= 0 && View1.GetItemAt( x, y ) == null ) {
 						x -= View1.LargeImageList.ImageSize.Width / 2;
 					}
 					if ( View1.GetItemAt( x, y ) != null ) {
 						break;
 					}
 					y -= View1.LargeImageList.ImageSize.Height / 8;
-					x = View1.Right - 1;
+					x = View1.ClientSize.Width - 1;
 				}
 				if ( View1.GetItemAt( x, y ) != null ) {
 					k = View1.GetItemAt( x, y ).Index;
@@ -419,17 +419,17 @@ namespace PS2Lunch
 						if ( View1.GetItemAt( x, y ) != null ) {
 							j = View1.GetItemAt( x, y ).Index;
 						}
-						x = View1.Right - 1;
-						y = View1.Bottom - 1;
-						while ( y > View1.Bottom - View1.LargeImageList.ImageSize.Height * 2 - 5 ) {
-							while ( x >= View1.Left && View1.GetItemAt( x, y ) == null ) {
+						x = View1.ClientSize.Width - 1;
+						y = View1.ClientSize.Height - 1;
+						while ( y > View1.ClientSize.Height - View1.LargeImageList.ImageSize.Height * 2 - 5 ) {
+							while ( x >= 0 && View1.GetItemAt( x, y ) == null ) {
 								x -= View1.LargeImageList.ImageSize.Width / 2;
 							}
 							if ( View1.GetItemAt( x, y ) != null ) {
 								break;
 							}
 							y -= View1.LargeImageList.ImageSize.Height / 8;
-							x = View1.Right - 1;
+							x = View1.ClientSize.Width - 1;
 						}
 						if ( View1.GetItemAt( x, y ) != null ) {
 							k = View1.GetItemAt( x, y ).Index;

@@ -309,7 +309,7 @@ namespace PS2Lunch
               //NTFS 圧縮かける
               try
               {
-                string WMIPath = "Win32_Directory.Name='" + nowDirectory + "\\bkp'";
+                string WMIPath = "Win32_Directory.Name='" + (nowDirectory + "\\bkp").Replace("\\", "\\\\") + "'";
                 ManagementObject mo = new ManagementObject(WMIPath);
                 mo.InvokeMethod("Compress", null, null);
               }

@@ -213,7 +213,7 @@ namespace PS2Lunch
                                 // Changed files whose name starts with the base name are packed to
                                 // the front of fs with their prefix removed. i0 ends as their
                                 // count, and every other slot becomes the constOrderLast sentinel.
-                                if (i1 < i2 && Path.GetFileName(fs[i1]).Substring(0, fileName2.Length) == fileName2)
+                                if (i1 < i2 && Path.GetFileName(fs[i1]).StartsWith(fileName2, StringComparison.Ordinal))
                                 {
                                     fs[i0] = fs[i1].Substring(14);
                                     // The slot a match came from is cleared unless it is the same
@@ -476,7 +476,7 @@ namespace PS2Lunch
                         // The new folder is compressed through WMI. Any failure is ignored, so the
                         // backup goes ahead uncompressed.
                         ManagementObject dir =
-                        new ManagementObject(@"Win32_Directory.Name='" + settingDirectory + @"\memcards'");
+                        new ManagementObject(@"Win32_Directory.Name='" + (settingDirectory + @"\memcards").Replace(@"\", @"\\") + "'");
                         dir.InvokeMethod("Compress", null, null);
                     }
                     catch { }

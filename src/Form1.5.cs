@@ -141,6 +141,7 @@ namespace PS2Lunch
 
                     System.Diagnostics.Process proc = System.Diagnostics.Process.Start(p);
                     proc.WaitForExit();
+                    proc.Dispose();
 
                     try
                     {
@@ -460,9 +461,9 @@ namespace PS2Lunch
                                         regExport(nowDirectory + constbkpFolder);
                                         regImport(nowDirectory + "\\" + listSettingDir[ProfileNo]);
 
-                                        // If this key does not exist, OpenSubKey returns null and
-                                        // SetValue throws; the outer catch then ends the pass.
-                                        Microsoft.Win32.RegistryKey skRegKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software\\PS2Eplugin\\CDVD\\CDVDiso", true);
+                                        // Made where the snapshot has no such key yet, so the
+                                        // image is written and the live registry put back.
+                                        Microsoft.Win32.RegistryKey skRegKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\PS2Eplugin\\CDVD\\CDVDiso");
 
                                         // The plugin stores each path as a fixed 256-byte
                                         // zero-padded binary value in the ANSI code page. Paths

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
 using System.Management;
+using System.Text.RegularExpressions;
 
 namespace PS2Lunch
 {
@@ -66,15 +67,16 @@ namespace PS2Lunch
 			if(e.Node.Parent==null)
 			{
 				// Stored folder paths put three backslashes before each folder path, so replacing
-				// "\\\Old" with "\\\New" moves every saved entry under the renamed root folder.
-				// Deleted profiles are left unchanged.
+				// "\\\Old" with "\\\New" where a "\" or the end follows moves every saved entry
+				// under the renamed root folder and leaves "\\\Older" alone. Deleted profiles are
+				// left unchanged.
 				string beforename="\\\\\\"+e.Node.FullPath;
 				string aftername="\\\\\\"+ename;
 				for(i=0; i<listTree.Count; i++)
 				{
-					if(listDelFG[i] == "0" && listTree[i].Replace(beforename, aftername)!=listTree[i])
+					if(listDelFG[i] == "0" && Regex.Replace(listTree[i], Regex.Escape(beforename)+"(?=\\\\|$)", m => aftername)!=listTree[i])
 					{
-						listTree[i]=listTree[i].Replace(beforename, aftername);
+						listTree[i]=Regex.Replace(listTree[i], Regex.Escape(beforename)+"(?=\\\\|$)", m => aftername);
 						WriteSubSettingINI(i);
 					}
 				}
@@ -87,9 +89,9 @@ namespace PS2Lunch
 				string aftername="\\\\\\"+e.Node.Parent.FullPath+"\\"+ename;
 				for(i=0; i<listTree.Count; i++)
 				{
-					if(listDelFG[i] == "0" && listTree[i].Replace(beforename, aftername)!=listTree[i])
+					if(listDelFG[i] == "0" && Regex.Replace(listTree[i], Regex.Escape(beforename)+"(?=\\\\|$)", m => aftername)!=listTree[i])
 					{
-						listTree[i]=listTree[i].Replace(beforename, aftername);
+						listTree[i]=Regex.Replace(listTree[i], Regex.Escape(beforename)+"(?=\\\\|$)", m => aftername);
 						WriteSubSettingINI(i);
 					}
 				}
@@ -555,7 +557,8 @@ namespace PS2Lunch
 				if(File.Exists(CommonConfig.BackgroundImage))		//指定されてる背景画像があれば
 				{
 					Bitmap img = new Bitmap(CommonConfig.BackgroundImage);	//読み込む
-					BackgroundImage=img;
+					// A copy, so the form keeps its picture once the file's bitmap is disposed.
+					BackgroundImage=new Bitmap(img);
 					setView1Background();
 					img.Dispose();
 				}
@@ -600,6 +603,7 @@ namespace PS2Lunch
 					// The image is scaled to the list width and keeps its aspect ratio. For
 					// example, an 800x600 image on a 400-pixel-wide list becomes 400x300.
 					Bitmap img = new Bitmap(BackgroundImage, new Size(View1.Width, (BackgroundImage.Height*View1.Width)/BackgroundImage.Width));
+					if(View1.BackgroundImage!=null) View1.BackgroundImage.Dispose();
 					View1.BackgroundImage=img;
 				}
 				catch

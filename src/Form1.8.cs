@@ -33,7 +33,7 @@ namespace PS2Lunch
                     {
                         if (File.Exists(nowDir + @"\PS2LunchSavestateTemp." + (i + 1).ToString()))
                         {
-                            File.Delete(fname[i]);
+                            File.Delete(nowDir + @"\PS2LunchSavestateTemp." + (i + 1).ToString());
                         }
                         if (File.Exists(nowDir + @"\PS2LunchSavestateTemp." + i.ToString()))
                         {
@@ -208,11 +208,11 @@ namespace PS2Lunch
                         // Likewise negative X is left (entry 2) and positive X is right (entry 3).
                         if (cs.Gamepad.RightThumbX < -16384 || cs.Gamepad.LeftThumbX < -16384)
                         {
-                            nowButtons[3] = true;
+                            nowButtons[2] = true;
                         }
                         if (cs.Gamepad.RightThumbX > 16384 || cs.Gamepad.LeftThumbX > 16384)
                         {
-                            nowButtons[2] = true;
+                            nowButtons[3] = true;
                         }
                     }
                     else
@@ -634,7 +634,7 @@ namespace PS2Lunch
                             buffer[3].type = 1;//INPUT_KEYBOARD;
                             /*** shift up ***/
                             buffer[3].ki.wVk = 16;//VK_SHIFT;
-                            buffer[3].ki.wScan = (Int16)MapVirtualKey(buffer[2].ki.wVk, 0);//scancode
+                            buffer[3].ki.wScan = (Int16)MapVirtualKey(buffer[3].ki.wVk, 0);//scancode
                             buffer[3].ki.dwExtraInfo = 0; //no extra data
                             buffer[3].ki.time = 0; //no time
                             buffer[3].ki.dwFlags = 0x0003;//KEYEVENTF_EXTENDEDKEY KEYEVENTF_KEYUP
@@ -741,9 +741,11 @@ namespace PS2Lunch
                     {
                         // A device that fails to open or acquire is skipped and the next one is
                         // tried.
+                        if (joystick != null) joystick.Dispose();
                         joystick = null;
                     }
                 }
+                if (joystick == null) directInput.Dispose();
             }
         }
 

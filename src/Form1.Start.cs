@@ -170,7 +170,7 @@ namespace PS2Lunch {
                                 // Creates the folder with NTFS compression through WMI. Failure is
                                 // ignored, so on a volume without compression the folder is simply
                                 // uncompressed.
-                                ManagementObject dirObj = new ManagementObject("Win32_Directory.Name='" + settingDirectory + @"\memcards'");
+                                ManagementObject dirObj = new ManagementObject("Win32_Directory.Name='" + (settingDirectory + @"\memcards").Replace(@"\", @"\\") + "'");
                                 dirObj.InvokeMethod("Compress", null, null);
                             } catch {
                             }
@@ -191,7 +191,7 @@ namespace PS2Lunch {
                         if (!Directory.Exists(settingDirectory + constMemcardsFolder)) {
                             Directory.CreateDirectory(settingDirectory + constMemcardsFolder);
                             try {
-                                ManagementObject dirObj = new ManagementObject("Win32_Directory.Name='" + settingDirectory + @"\memcards'");
+                                ManagementObject dirObj = new ManagementObject("Win32_Directory.Name='" + (settingDirectory + @"\memcards").Replace(@"\", @"\\") + "'");
                                 dirObj.InvokeMethod("Compress", null, null);
                             } catch {
                             }
@@ -667,7 +667,7 @@ namespace PS2Lunch {
                             if (!Directory.Exists(settingDirectory + constSavefilesFolder)) {
                                 Directory.CreateDirectory(settingDirectory + constSavefilesFolder);
                                 try {
-                                    ManagementObject dirObj = new ManagementObject("Win32_Directory.Name='" + settingDirectory + @"\savefiles'");
+                                    ManagementObject dirObj = new ManagementObject("Win32_Directory.Name='" + (settingDirectory + @"\savefiles").Replace(@"\", @"\\") + "'");
                                     dirObj.InvokeMethod("Compress", null, null);
                                 } catch {
                                 }

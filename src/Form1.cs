@@ -426,9 +426,9 @@ namespace PS2Lunch
                 {
                     string first = getFirstNodePath(rest);
                     rest = rest.Substring(first.Length);
-                    // A "\" is appended to both sides so that deleting "A" does not also drop an
-                    // entry for "AB".
-                    if ((first + "\\").IndexOf(nowSelectedNode.FullPath + "\\") != -1)
+                    // The leading separator and a "\" appended to both sides keep deleting "A" from
+                    // also dropping an entry for "AB" or "B\A".
+                    if ((first + "\\").IndexOf("\\\\\\" + nowSelectedNode.FullPath + "\\") != -1)
                     {
                         first = "";
                     }
@@ -440,8 +440,8 @@ namespace PS2Lunch
                     WriteSubSettingINI(i);
                 }
             }
-            nodesAllMake();
             nowSelectedNode.Remove();
+            nodesAllMake();
         }
 
         /// <summary>

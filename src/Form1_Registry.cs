@@ -60,7 +60,7 @@ namespace PS2Lunch {
 							}
 						}
 						// 列のタグがあれば昇順/降順の設定を指定する
-						if ( 0 < columnNo ) {
+						if ( 0 <= columnNo ) {
 							view1Sorter.columnIndex = columnNo;
 							// Only the exact ascending value selects ascending; any other text,
 							// including an empty one, gives descending. The writer stores
@@ -609,8 +609,8 @@ namespace PS2Lunch {
 
 			// マウスの移動距離
 			try {
-				// The catch values below are what a malformed entry gets. A missing entry gets the
-				// GetIniString default instead.
+				// A malformed entry gets the catch value below, the same as the GetIniString
+				// default that a missing entry gets.
 				CommonConfig.JoypadSensitivity = int.Parse (tmpIni.GetIniString ("Setting", constIniJoypadSensitivity, "5"));
 			} catch {
 				CommonConfig.JoypadSensitivity = 5;
@@ -620,14 +620,14 @@ namespace PS2Lunch {
 			try {
 				CommonConfig.SpeedUpMultiplier = int.Parse (tmpIni.GetIniString ("Setting", constIniSpeedUpMultiplier, "21"));
 			} catch {
-				CommonConfig.SpeedUpMultiplier = 31;
+				CommonConfig.SpeedUpMultiplier = 21;
 			}
 
 			// 遅く動かす倍率
 			try {
 				CommonConfig.SpeedDownMultiplier = int.Parse (tmpIni.GetIniString ("Setting", constIniSpeedDownMultiplier, "6"));
 			} catch {
-				CommonConfig.SpeedDownMultiplier = 3;
+				CommonConfig.SpeedDownMultiplier = 6;
 			}
 
 			// 終了させるボタンを6つ

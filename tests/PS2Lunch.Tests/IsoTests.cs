@@ -132,6 +132,15 @@ namespace PS2Lunch.Tests
                     Assert.Equal(new[] { "Alpha Saga", "Beta Quest", "c", "Default" }, view.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t, StringComparer.OrdinalIgnoreCase));
                     // The live registry is put back after each profile, though no game made bkp\ yet.
                     Assert.Equal(new byte[256], Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software\\PS2Eplugin\\CDVD\\CDVDiso").GetValue("IsoFile"));
+
+                    // With no CDVDiso key yet, the new profile's registry still gets its image.
+                    Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree("Software\\PS2Eplugin\\CDVD\\CDVDiso");
+                    File.WriteAllBytes(Path.Combine(isos, "e.iso"), Iso(null));
+                    using (new Answers().Then("Form6", f => { Priv.Get<TextBox>(f, "textIso").Text = Path.Combine(isos, "e.iso"); Priv.Call(f, "btOK_Click", null, EventArgs.Empty); }))
+                    {
+                        Priv.Call(form, "btCreateProfilesFromIsoFile_Click", null, EventArgs.Empty);
+                    }
+                    Assert.Contains("\"IsoFile\"=hex:", File.ReadAllText(Path.Combine(Directory.GetDirectories(dir.Combine("Setting"), "e*").Single(), "PS2Eplugin.reg"), Encoding.Unicode));
                 }
             }
         }

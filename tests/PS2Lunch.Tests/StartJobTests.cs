@@ -54,6 +54,20 @@ namespace PS2Lunch.Tests
                 using (Form1 form = Window())
                 {
                     Priv.Call(form, "btNormalStart_Click", null, EventArgs.Empty);
+
+                    // A later backup takes the newest save state past a changed file with a shorter name.
+                    string sstates = Directory.CreateDirectory(dir.Combine("sstates2")).FullName;
+                    File.WriteAllText(Path.Combine(sstates, "a.txt"), "");
+                    File.WriteAllText(Path.Combine(sstates, "SLUS-12345 (00000000).01.p2s"), "");
+                    File.SetLastWriteTime(Path.Combine(sstates, "SLUS-12345 (00000000).01.p2s"), DateTime.Now.AddMinutes(1));
+                    string backup = Directory.CreateDirectory(dir.Combine("backup")).FullName;
+                    Priv.Call(form, "getSavestate", sstates, backup, DateTime.Now.AddMinutes(-1));
+                    Assert.Single(Directory.GetFiles(backup, "*.p2s"));
+
+                    // A save with all ten temps there moves each one up a step.
+                    for (int i = 0; i < 10; i++) File.WriteAllText(Path.Combine(sstates, "PS2LunchSavestateTemp." + i), "t" + i);
+                    Priv.Call(form, "savestateChanged", Path.Combine(sstates, "SLUS-12345 (00000000).01.p2s"));
+                    Assert.Equal(new[] { "", "t0", "t8" }, new[] { 0, 1, 9 }.Select(i => File.ReadAllText(Path.Combine(sstates, "PS2LunchSavestateTemp." + i))));
                 }
                 Assert.True(File.GetLastWriteTime(card) > DateTime.Now.AddMinutes(-1));
                 Assert.True(File.Exists(dir.Combine("Setting", "Game1", "savefiles", "BASLUS-12345A.psu")));

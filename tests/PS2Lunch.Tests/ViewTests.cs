@@ -28,40 +28,52 @@ namespace PS2Lunch.Tests
         public void CategoryTreeMakesRenamesFillsFiltersAndDeletesNodes()
         {
             using (ScratchFolder dir = ThreeGames())
-            using (Form1 form = new Form1(new string[0]))
             {
-                ListView view = Priv.Get<ListView>(form, "View1");
-                TreeView tree = Priv.Get<TreeView>(form, "TView1");
-                if (Priv.Get<SplitContainer>(form, "splitContainer1").Panel1Collapsed)
+                // The saved categories come first, so Beta's first category is there before the rest.
+                File.WriteAllText(dir.Combine("setting.ini"), "[Setting]\nTree=\\\\\\Old\n");
+                dir.Profile("GameB", "Title", "Beta", "Serial", "SLES-22222", "Genre", "Action", "Tree", "\\\\\\Old\\\\\\Old\\Mine\\\\\\Olden");
+                using (Form1 form = new Form1(new string[0]))
                 {
-                    Priv.Call(form, "btChangeTree_Click", null, EventArgs.Empty);
+                    ListView view = Priv.Get<ListView>(form, "View1");
+                    TreeView tree = Priv.Get<TreeView>(form, "TView1");
+                    TreeNode old = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Old");
+                    Assert.Equal("Mine", old.Nodes.Cast<TreeNode>().Single().Text);
+                    if (Priv.Get<SplitContainer>(form, "splitContainer1").Panel1Collapsed)
+                    {
+                        Priv.Call(form, "btChangeTree_Click", null, EventArgs.Empty);
+                    }
+                    Application.DoEvents();
+                    Priv.Call(form, "createNode", null, EventArgs.Empty);
+                    TreeNode node = tree.Nodes.Cast<TreeNode>().Last();
+                    Assert.Equal("New Node", node.Text);
+                    Priv.Call(form, "TView1_AfterLabelEdit", tree, new NodeLabelEditEventArgs(node, "Mine"));
+                    node.Text = "Mine";
+
+                    tree.SelectedNode = tree.Nodes[0];
+                    tree.SelectedNode = node;
+                    Assert.Empty(Titles(view));
+                    Priv.Set(form, "nowSelectedNode", node);
+                    Priv.Call(form, "addAllUncategorizedGames", null, EventArgs.Empty);
+                    Assert.Equal(new[] { "Alpha", "Beta", "Gamma" }, Titles(view).OrderBy(t => t));
+                    Assert.Equal("\\\\\\Mine", new cIni(dir.Combine("Setting", "GameA", "setting.ini")).GetIniString("Setting", "Tree"));
+                    Assert.Equal("\\\\\\Old\\\\\\Old\\Mine\\\\\\Olden\\\\\\Mine", new cIni(dir.Combine("Setting", "GameB", "setting.ini")).GetIniString("Setting", "Tree"));
+
+                    tree.SelectedNode = old;
+                    Assert.Equal(new[] { "Beta" }, Titles(view));
+                    // Mono draws the selected node without the focus in its ForeColor: the list's colours.
+                    Assert.False(tree.HideSelection);
+                    Assert.Equal(view.ForeColor, tree.SelectedNode.ForeColor);
+
+                    Priv.Set(form, "nowSelectedNode", node);
+                    Priv.Call(form, "deleteNode", null, EventArgs.Empty);
+                    Assert.DoesNotContain(node, tree.Nodes.Cast<TreeNode>());
+                    Assert.Equal("", new cIni(dir.Combine("Setting", "GameA", "setting.ini")).GetIniString("Setting", "Tree"));
+
+                    // Renaming Old leaves Olden as it is; deleting the root Mine kept Old's Mine.
+                    Priv.Set(form, "EditNode", old);
+                    Priv.Call(form, "TView1_AfterLabelEdit", tree, new NodeLabelEditEventArgs(old, "Aged"));
+                    Assert.Equal("\\\\\\Aged\\\\\\Aged\\Mine\\\\\\Olden", new cIni(dir.Combine("Setting", "GameB", "setting.ini")).GetIniString("Setting", "Tree"));
                 }
-                Application.DoEvents();
-                Priv.Call(form, "createNode", null, EventArgs.Empty);
-                TreeNode node = tree.Nodes.Cast<TreeNode>().Last();
-                Assert.Equal("New Node", node.Text);
-                Priv.Call(form, "TView1_AfterLabelEdit", tree, new NodeLabelEditEventArgs(node, "Mine"));
-                node.Text = "Mine";
-
-                tree.SelectedNode = tree.Nodes[0];
-                tree.SelectedNode = node;
-                Assert.Empty(Titles(view));
-                Priv.Set(form, "nowSelectedNode", node);
-                Priv.Call(form, "addAllUncategorizedGames", null, EventArgs.Empty);
-                Assert.Equal(new[] { "Alpha", "Beta", "Gamma" }, Titles(view).OrderBy(t => t));
-                Assert.Equal("\\\\\\Mine", new cIni(dir.Combine("Setting", "GameA", "setting.ini")).GetIniString("Setting", "Tree"));
-                Assert.Equal("\\\\\\Old\\\\\\Mine", new cIni(dir.Combine("Setting", "GameB", "setting.ini")).GetIniString("Setting", "Tree"));
-
-                tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Old");
-                Assert.Equal(new[] { "Beta" }, Titles(view));
-                // Mono draws the selected node without the focus in its ForeColor: the list's colours.
-                Assert.False(tree.HideSelection);
-                Assert.Equal(view.ForeColor, tree.SelectedNode.ForeColor);
-
-                Priv.Set(form, "nowSelectedNode", node);
-                Priv.Call(form, "deleteNode", null, EventArgs.Empty);
-                Assert.DoesNotContain(node, tree.Nodes.Cast<TreeNode>());
-                Assert.Equal("", new cIni(dir.Combine("Setting", "GameA", "setting.ini")).GetIniString("Setting", "Tree"));
             }
         }
 
