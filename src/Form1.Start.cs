@@ -762,6 +762,8 @@ namespace PS2Lunch {
         /// changed files are picked up on later polls only if they change again.
         /// </summary>
         private void savestateCheck(string vPath, string vExtension, DateTime vLastdate) {
+            // The emulator keeps its states in one of the two folders; the other may be missing.
+            if (!Directory.Exists(vPath)) return;
             string[] entriesS = Directory.GetFiles(vPath, vExtension);
             for (int i = 0; i < entriesS.Length; i++) {
                 if (File.GetLastWriteTime(entriesS[i]) > vLastdate) {

@@ -44,7 +44,7 @@ namespace PS2Lunch.Tests
         public void NormalStartSwapsEverythingInAndCollectsWhatTheGameLeft()
         {
             using (ScratchFolder dir = Launcher("SaveMemory=1", "MemorycardAutoImport=1", "MemorycardAutoExport=1", "SavedataOverwriteCheck=0",
-                "ExportOverwriteCheck=0", "Savestate=1", "ScreenShotSave=1", "ChangeResolution=1", "ResWidth=800", "ResHeight=600", "ResFrequency=60", "ResBitsPerPel=32", "BackupInis=1"))
+                "ExportOverwriteCheck=0", "Savestate=1", "SavestateSort=1", "SavestateAutoSlot=1", "ScreenShotSave=1", "ChangeResolution=1", "ResWidth=800", "ResHeight=600", "ResFrequency=60", "ResBitsPerPel=32", "BackupInis=1"))
             {
                 string card = MemcardTests.FormattedCard(Directory.CreateDirectory(dir.Combine("Setting", "Game1", "memcards")).FullName);
                 File.SetLastWriteTime(card, DateTime.Now.AddDays(-1));
