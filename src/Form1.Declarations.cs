@@ -262,8 +262,6 @@ namespace PS2Lunch
         private const string constIniJoypadExitButtons = "JoypadExitButtons";
 
         // Windows calls (user32) and their types; under Mono they come from libuser32.so.
-        private const int MOUSEEVENTF_MIDDLEDOWN = 0x0020;
-        private const int MOUSEEVENTF_MIDDLEUP = 0x0040;
         private const int WS_VISIBLE = 0x10000000;
 
         private enum VK : short

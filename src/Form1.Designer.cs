@@ -9,9 +9,6 @@ namespace PS2Lunch
 {
     public partial class Form1
     {
-        /// <summary>
-        /// Column widths reuse the MOUSEEVENTF_MIDDLEUP constant; changing it resizes columns.
-        /// </summary>
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
@@ -164,25 +161,25 @@ namespace PS2Lunch
             // 
             this.Pcsx2Path.Tag = constIniPcsx2Path;
             this.Pcsx2Path.Text = "本体";
-            this.Pcsx2Path.Width = MOUSEEVENTF_MIDDLEUP;
+            this.Pcsx2Path.Width = 64;
             // 
             // Memo1
             // 
             this.Memo1.Tag = constIniMemo1;
             this.Memo1.Text = "メモ１";
-            this.Memo1.Width = MOUSEEVENTF_MIDDLEUP;
+            this.Memo1.Width = 64;
             // 
             // Memo2
             // 
             this.Memo2.Tag = constIniMemo2;
             this.Memo2.Text = "メモ２";
-            this.Memo2.Width = MOUSEEVENTF_MIDDLEUP;
+            this.Memo2.Width = 64;
             // 
             // Memo3
             // 
             this.Memo3.Tag = constIniMemo3;
             this.Memo3.Text = "メモ３";
-            this.Memo3.Width = MOUSEEVENTF_MIDDLEUP;
+            this.Memo3.Width = 64;
             // 
             // Genre
             // 
@@ -217,7 +214,7 @@ namespace PS2Lunch
             this.MemcardGroup.DisplayIndex = 5;
             this.MemcardGroup.Tag = constIniMemcardGroup;
             this.MemcardGroup.Text = "メモリグループ";
-            this.MemcardGroup.Width = MOUSEEVENTF_MIDDLEUP;
+            this.MemcardGroup.Width = 64;
             // 
             // imageListLarge
             // 
@@ -579,7 +576,7 @@ namespace PS2Lunch
             this.btColumn.Image = ((System.Drawing.Image)(resources.GetObject("btColumn.Image")));
             this.btColumn.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.btColumn.Name = "btColumn";
-            this.btColumn.Size = new System.Drawing.Size(MOUSEEVENTF_MIDDLEDOWN, 22);
+            this.btColumn.Size = new System.Drawing.Size(32, 22);
             this.btColumn.Text = constIniColumn;
             // 
             // MIsearchTitle
