@@ -58,10 +58,9 @@ namespace PS2Lunch
             bool haveDefaultProfile = false;
             for (pStart = 0; pStart < ProfileNo; pStart++)
             {
-                int i = pStart;
-                if (listTitle[i] == constDefaultProfile)
+                if (listTitle[pStart] == constDefaultProfile)
                 {
-                    if (listDelFG[i] == "0")
+                    if (listDelFG[pStart] == "0")
                     {
                         haveDefaultProfile = true;
                     }
@@ -780,7 +779,7 @@ namespace PS2Lunch
                                 try
                                 {
                                     bitmap1 = new Bitmap(f[j].Replace('\\', Path.DirectorySeparatorChar));
-                                    bitmap1.SetResolution(constImageSizeY, constImageSizeY);
+                                    bitmap1.SetResolution(90, 90);
                                     bitmap2 = new Bitmap(bitmap1, new Size(bitmap1.Size.Width * constImageSizeY / bitmap1.Height, constImageSizeY));
                                     // pbImages is used as a ring. Drawing starts at pbIndex, and
                                     // pbIndex then moves past the boxes just used. For example,

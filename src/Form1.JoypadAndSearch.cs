@@ -797,15 +797,15 @@ namespace PS2Lunch
             selectCount = 0;
             for (int i = 0; i < View1.Items.Count; i++)
             {
-                string s = (View1.Items[i].SubItems[0].Text ?? "").ToString();
-                string g = (View1.Items[i].SubItems[6].Text ?? "").ToString();
+                string s = View1.Items[i].SubItems[0].Text ?? "";
+                string g = View1.Items[i].SubItems[6].Text ?? "";
                 // The first sub-item's Tag holds an index into listMemcardGroup, and a missing Tag
                 // reads as group 0.
                 string m = listMemcardGroup[int.Parse((View1.Items[i].SubItems[0].Tag ?? "0").ToString())];
-                string t = (View1.Items[i].SubItems[5].Text ?? "").ToString();
-                string m1 = (View1.Items[i].SubItems[2].Text ?? "").ToString();
-                string m2 = (View1.Items[i].SubItems[3].Text ?? "").ToString();
-                string m3 = (View1.Items[i].SubItems[4].Text ?? "").ToString();
+                string t = View1.Items[i].SubItems[5].Text ?? "";
+                string m1 = View1.Items[i].SubItems[2].Text ?? "";
+                string m2 = View1.Items[i].SubItems[3].Text ?? "";
+                string m3 = View1.Items[i].SubItems[4].Text ?? "";
                 if ((s.ToUpper().IndexOf(searchTextBox.Text.ToUpper()) >= 0 && MIsearchTitle.Checked)
                     || (g.ToUpper().IndexOf(searchTextBox.Text.ToUpper()) >= 0 && MIsearchSerial.Checked)
                     || (m1.ToUpper().IndexOf(searchTextBox.Text.ToUpper()) >= 0 && MIsearchMemo1.Checked)

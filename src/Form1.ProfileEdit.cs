@@ -42,18 +42,17 @@ namespace PS2Lunch
         temp.Add("");
         for (int i = 0; i < ProfileNo; i++)
         {
-          int i2 = i;
           int j;
           for (j = 0; j < temp.Count; j++)
           {
-            if (temp[j].ToString() == listMemcardGroup[i2])
+            if (temp[j].ToString() == listMemcardGroup[i])
             {
               break;
             }
           }
           if (j >= temp.Count)
           {
-            temp.Add(listMemcardGroup[i2]);
+            temp.Add(listMemcardGroup[i]);
           }
         }
 
@@ -205,18 +204,17 @@ namespace PS2Lunch
           temp.Add("");
           for (int i = 0; i < ProfileNo; i++)
           {
-            int i2 = i;
             int j;
             for (j = 0; j < temp.Count; j++)
             {
-              if (temp[j].ToString() == listMemcardGroup[i2])
+              if (temp[j].ToString() == listMemcardGroup[i])
               {
                 break;
               }
             }
             if (j >= temp.Count)
             {
-              temp.Add(listMemcardGroup[i2]);
+              temp.Add(listMemcardGroup[i]);
             }
           }
 

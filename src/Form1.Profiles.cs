@@ -24,41 +24,40 @@ namespace PS2Lunch
 		/// <param name="vProfileNo">プロファイルNo</param>
 		private void WriteSubSettingINI( int vProfileNo )
 		{
-			int idx = vProfileNo;
 			// The settings file lives at nowDirectory\<setting folder><constSettingIni>;
-			// listSettingDir must already hold the folder for idx.
-			cIni ini = new cIni( nowDirectory + "\\" + listSettingDir[idx] + constSettingIni );
+			// listSettingDir must already hold the folder for vProfileNo.
+			cIni ini = new cIni( nowDirectory + "\\" + listSettingDir[vProfileNo] + constSettingIni );
 			// Each key with an older name is removed by writing null, then stored under the
 			// current name, so a file migrates to the new keys when it is saved.
 			ini.SetIniString( "Setting", constIniTitleOld, null );
-			ini.SetIniString( "Setting", constIniTitle, listTitle[idx] );
+			ini.SetIniString( "Setting", constIniTitle, listTitle[vProfileNo] );
 			// constDefault is stored as an empty path; setProfile turns an empty path back into
 			// constDefault on load.
-			if ( listPCSX2Path[idx] == constDefault ) {
+			if ( listPCSX2Path[vProfileNo] == constDefault ) {
 				ini.SetIniString( "Setting", constIniPcsx2PathOld, null );
 				ini.SetIniString( "Setting", constIniPcsx2Path, "" );
 			} else {
 				ini.SetIniString( "Setting", constIniPcsx2PathOld, null );
-				ini.SetIniString( "Setting", constIniPcsx2Path, listPCSX2Path[idx] );
+				ini.SetIniString( "Setting", constIniPcsx2Path, listPCSX2Path[vProfileNo] );
 			}
 			ini.SetIniString( "Setting", constIniMemo1Old, null );
-			ini.SetIniString( "Setting", constIniMemo1, listMemo1[idx] );
+			ini.SetIniString( "Setting", constIniMemo1, listMemo1[vProfileNo] );
 			ini.SetIniString( "Setting", constIniMemo2Old, null );
-			ini.SetIniString( "Setting", constIniMemo2, listMemo2[idx] );
+			ini.SetIniString( "Setting", constIniMemo2, listMemo2[vProfileNo] );
 			ini.SetIniString( "Setting", constIniMemo3Old, null );
-			ini.SetIniString( "Setting", constIniMemo3, listMemo3[idx] );
-			ini.SetIniString( "Setting", constIniGenre, listGenre[idx] );
+			ini.SetIniString( "Setting", constIniMemo3, listMemo3[vProfileNo] );
+			ini.SetIniString( "Setting", constIniGenre, listGenre[vProfileNo] );
 			ini.SetIniString( "Setting", constIniSerialOld, null );
-			ini.SetIniString( "Setting", constIniSerial, listSerial[idx] );
+			ini.SetIniString( "Setting", constIniSerial, listSerial[vProfileNo] );
 			ini.SetIniString( "Setting", constIniLastStartOld, null );
-			ini.SetIniString( "Setting", constIniLastStart, listLastStart[idx] );
-			ini.SetIniString( "Setting", constIniMemcardGroup, listMemcardGroup[idx] );
-			ini.SetIniString( "Setting", constIniTree, listTree[idx] );
-			ini.SetIniString( "Setting", constIniMemorycardAutoExport, listMemorycardAutoExport[idx] );
+			ini.SetIniString( "Setting", constIniLastStart, listLastStart[vProfileNo] );
+			ini.SetIniString( "Setting", constIniMemcardGroup, listMemcardGroup[vProfileNo] );
+			ini.SetIniString( "Setting", constIniTree, listTree[vProfileNo] );
+			ini.SetIniString( "Setting", constIniMemorycardAutoExport, listMemorycardAutoExport[vProfileNo] );
 			try {
 				// Any failure reading the flag writes "0", so the key is always present in the
 				// file.
-				if ( listChangeResolution[idx] ) {
+				if ( listChangeResolution[vProfileNo] ) {
 					ini.SetIniString( "Setting", constIniChangeResolution, "1" );
 				} else {
 					ini.SetIniString( "Setting", constIniChangeResolution, "0" );
@@ -66,10 +65,10 @@ namespace PS2Lunch
 			} catch {
 				ini.SetIniString( "Setting", constIniChangeResolution, "0" );
 			}
-			ini.SetIniString( "Setting", constIniResWidth, listResWidth[idx].ToString() );
-			ini.SetIniString( "Setting", constIniResHeight, listResHeight[idx].ToString() );
-			ini.SetIniString( "Setting", constIniResFrequency, listResFrequency[idx].ToString() );
-			ini.SetIniString( "Setting", constIniResBitsPerPel, listResBitsPerPel[idx].ToString() );
+			ini.SetIniString( "Setting", constIniResWidth, listResWidth[vProfileNo].ToString() );
+			ini.SetIniString( "Setting", constIniResHeight, listResHeight[vProfileNo].ToString() );
+			ini.SetIniString( "Setting", constIniResFrequency, listResFrequency[vProfileNo].ToString() );
+			ini.SetIniString( "Setting", constIniResBitsPerPel, listResBitsPerPel[vProfileNo].ToString() );
 			ini.Close();
 		}
 
@@ -157,7 +156,7 @@ namespace PS2Lunch
 							if ( line.Length - line.Replace( "\t", "" ).Length >= 17 ) {
 								int n = 0;
 								int m = line.IndexOf( "\t", n );
-								string tit = line.Substring( n, m - n );
+								string title = line.Substring( n, m - n );
 								n = m + 1;
 								m = line.IndexOf( "\t", n );
 								string pcsx2 = line.Substring( n, m - n );
@@ -218,14 +217,14 @@ namespace PS2Lunch
 									// form5 is only touched when RunWithArgument is false; the
 									// label is refreshed every 20 profiles to keep start-up fast.
 									if ( !RunWithArgument && ( ProfileNo % 20 == 0 ) ) {
-										form5.labelINI = tit;
+										form5.labelINI = title;
 										form5.Refresh();
 									}
 									// With an argument only the profile matching by serial,
 									// settings folder, "Setting\" plus folder, or title is loaded;
 									// without one every profile is loaded.
-									if ( RunWithArgument && ( serial == RunGameName || settingDt == RunGameName || settingDt == "Setting\\" + RunGameName || tit == RunGameName ) || !RunWithArgument ) {
-										setProfile( tit, pcsx2, memo1, memo2, memo3, genre, serial, lastStart, settingDt, memcardGrp, treeChild, ProfileNo, false, memcardAutoEx, chk, resW, resH, resF, resB );
+									if ( RunWithArgument && ( serial == RunGameName || settingDt == RunGameName || settingDt == "Setting\\" + RunGameName || title == RunGameName ) || !RunWithArgument ) {
+										setProfile( title, pcsx2, memo1, memo2, memo3, genre, serial, lastStart, settingDt, memcardGrp, treeChild, ProfileNo, false, memcardAutoEx, chk, resW, resH, resF, resB );
 										treeMake( treeChild );
 										ProfileNo++;
 									}
@@ -729,32 +728,31 @@ namespace PS2Lunch
 				//すでに Default が終わってたら、Default のデータコピー
 				if ( listTitle[vProfileNo] != constDefaultProfile ) {
 					for ( int i = 0; i < ProfileNo; i++ ) {
-						int it = i;
-						if ( listTitle[it] == constDefaultProfile && listDelFG[it] == "0" ) {
-							if ( Directory.Exists( nowDirectory + "\\" + listSettingDir[it] + constP_inisFolder ) ) {
-								string[] iniFil = Directory.GetFiles( nowDirectory + "\\" + listSettingDir[it] + constP_inisFolder );
-								string iniDrc = nowDirectory + "\\" + listSettingDir[vProfileNo] + constP_inisFolder;
-								if ( !Directory.Exists( iniDrc ) ) {
-									Directory.CreateDirectory( iniDrc );
+						if ( listTitle[i] == constDefaultProfile && listDelFG[i] == "0" ) {
+							if ( Directory.Exists( nowDirectory + "\\" + listSettingDir[i] + constP_inisFolder ) ) {
+								string[] iniFiles = Directory.GetFiles( nowDirectory + "\\" + listSettingDir[i] + constP_inisFolder );
+								string iniDir = nowDirectory + "\\" + listSettingDir[vProfileNo] + constP_inisFolder;
+								if ( !Directory.Exists( iniDir ) ) {
+									Directory.CreateDirectory( iniDir );
 								}
-								for ( int j = 0; j < iniFil.Length; j++ ) {
-									string iniFle = iniDrc + "\\" + Path.GetFileName( iniFil[j] );
-									File.Copy( iniFil[j], iniFle, true );
-								}
-							}
-							if ( Directory.Exists( nowDirectory + "\\" + listSettingDir[it] + constM_inisFolder ) ) {
-								string[] iniFil = Directory.GetFiles( nowDirectory + "\\" + listSettingDir[it] + constM_inisFolder );
-								string iniDrc = nowDirectory + "\\" + listSettingDir[vProfileNo] + constM_inisFolder;
-								if ( !Directory.Exists( iniDrc ) ) {
-									Directory.CreateDirectory( iniDrc );
-								}
-								for ( int j = 0; j < iniFil.Length; j++ ) {
-									string iniFle = iniDrc + "\\" + Path.GetFileName( iniFil[j] );
-									File.Copy( iniFil[j], iniFle, true );
+								for ( int j = 0; j < iniFiles.Length; j++ ) {
+									string iniFile = iniDir + "\\" + Path.GetFileName( iniFiles[j] );
+									File.Copy( iniFiles[j], iniFile, true );
 								}
 							}
-							if ( File.Exists( nowDirectory + "\\" + listSettingDir[it] + constPS2EpluginReg ) ) {
-								File.Copy( nowDirectory + "\\" + listSettingDir[it] + constPS2EpluginReg, nowDirectory + "\\" + listSettingDir[vProfileNo] + constPS2EpluginReg, true );
+							if ( Directory.Exists( nowDirectory + "\\" + listSettingDir[i] + constM_inisFolder ) ) {
+								string[] iniFiles = Directory.GetFiles( nowDirectory + "\\" + listSettingDir[i] + constM_inisFolder );
+								string iniDir = nowDirectory + "\\" + listSettingDir[vProfileNo] + constM_inisFolder;
+								if ( !Directory.Exists( iniDir ) ) {
+									Directory.CreateDirectory( iniDir );
+								}
+								for ( int j = 0; j < iniFiles.Length; j++ ) {
+									string iniFile = iniDir + "\\" + Path.GetFileName( iniFiles[j] );
+									File.Copy( iniFiles[j], iniFile, true );
+								}
+							}
+							if ( File.Exists( nowDirectory + "\\" + listSettingDir[i] + constPS2EpluginReg ) ) {
+								File.Copy( nowDirectory + "\\" + listSettingDir[i] + constPS2EpluginReg, nowDirectory + "\\" + listSettingDir[vProfileNo] + constPS2EpluginReg, true );
 							}
 							break;
 						}

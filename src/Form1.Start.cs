@@ -143,12 +143,11 @@ namespace PS2Lunch {
                     string wkLatestMemcard = "";
                     int wkLastTno = -1;
                     for (int i = 0; i < ProfileNo; i++) {
-                        int wi = i;
-                        if (listMemcardGroup[wi] == listMemcardGroup[tno]   //同一メモリカードグループ
-                            && Directory.Exists(nowDirectory + "\\" + listSettingDir[wi] + constMemcardsFolder)
+                        if (listMemcardGroup[i] == listMemcardGroup[tno]   //同一メモリカードグループ
+                            && Directory.Exists(nowDirectory + "\\" + listSettingDir[i] + constMemcardsFolder)
                             ) {
                             //最終の更新日時からメモリカードを決定
-                            string[] entries = Directory.GetFiles(nowDirectory + "\\" + listSettingDir[wi] + constMemcardsFolder, "*.ps2");
+                            string[] entries = Directory.GetFiles(nowDirectory + "\\" + listSettingDir[i] + constMemcardsFolder, "*.ps2");
                             for (int j = 0; j < entries.Length; j++) {
                                 DateTime wkfdt = File.GetLastWriteTime(entries[j]);
                                 // On an equal timestamp this profile wins. This keeps an identical
@@ -389,51 +388,51 @@ namespace PS2Lunch {
                                                 // Sequence: Alt down, F down, F up, Alt up, R down,
                                                 // R up. Type 1 is a keyboard input. Flag 1 marks an
                                                 // extended key and 3 adds key-up.
-                                                INPUT[] plunch = new INPUT[6];
+                                                INPUT[] inputs = new INPUT[6];
 
-                                                plunch[0].type = 1;
-                                                plunch[0].ki.wVk = (short)VK.MENU;
-                                                plunch[0].ki.wScan = (short)MapVirtualKey(plunch[0].ki.wVk, 0);
-                                                plunch[0].ki.dwFlags = 1;
-                                                plunch[0].ki.dwExtraInfo = 0;
-                                                plunch[0].ki.time = 0;
+                                                inputs[0].type = 1;
+                                                inputs[0].ki.wVk = (short)VK.MENU;
+                                                inputs[0].ki.wScan = (short)MapVirtualKey(inputs[0].ki.wVk, 0);
+                                                inputs[0].ki.dwFlags = 1;
+                                                inputs[0].ki.dwExtraInfo = 0;
+                                                inputs[0].ki.time = 0;
 
-                                                plunch[1].type = 1;
-                                                plunch[1].ki.wVk = (short)VK.F;
-                                                plunch[1].ki.wScan = (short)MapVirtualKey(plunch[1].ki.wVk, 0);
-                                                plunch[1].ki.dwFlags = 1;
-                                                plunch[1].ki.dwExtraInfo = 0;
-                                                plunch[1].ki.time = 0;
+                                                inputs[1].type = 1;
+                                                inputs[1].ki.wVk = (short)VK.F;
+                                                inputs[1].ki.wScan = (short)MapVirtualKey(inputs[1].ki.wVk, 0);
+                                                inputs[1].ki.dwFlags = 1;
+                                                inputs[1].ki.dwExtraInfo = 0;
+                                                inputs[1].ki.time = 0;
 
-                                                plunch[2].type = 1;
-                                                plunch[2].ki.wVk = (short)VK.F;
-                                                plunch[2].ki.wScan = (short)MapVirtualKey(plunch[2].ki.wVk, 0);
-                                                plunch[2].ki.dwFlags = 3;
-                                                plunch[2].ki.dwExtraInfo = 0;
-                                                plunch[2].ki.time = 0;
+                                                inputs[2].type = 1;
+                                                inputs[2].ki.wVk = (short)VK.F;
+                                                inputs[2].ki.wScan = (short)MapVirtualKey(inputs[2].ki.wVk, 0);
+                                                inputs[2].ki.dwFlags = 3;
+                                                inputs[2].ki.dwExtraInfo = 0;
+                                                inputs[2].ki.time = 0;
 
-                                                plunch[3].type = 1;
-                                                plunch[3].ki.wVk = (short)VK.MENU;
-                                                plunch[3].ki.wScan = (short)MapVirtualKey(plunch[3].ki.wVk, 0);
-                                                plunch[3].ki.dwFlags = 3;
-                                                plunch[3].ki.dwExtraInfo = 0;
-                                                plunch[3].ki.time = 0;
+                                                inputs[3].type = 1;
+                                                inputs[3].ki.wVk = (short)VK.MENU;
+                                                inputs[3].ki.wScan = (short)MapVirtualKey(inputs[3].ki.wVk, 0);
+                                                inputs[3].ki.dwFlags = 3;
+                                                inputs[3].ki.dwExtraInfo = 0;
+                                                inputs[3].ki.time = 0;
 
-                                                plunch[4].type = 1;
-                                                plunch[4].ki.wVk = (short)VK.R;
-                                                plunch[4].ki.wScan = (short)MapVirtualKey(plunch[4].ki.wVk, 0);
-                                                plunch[4].ki.dwFlags = 1;
-                                                plunch[4].ki.dwExtraInfo = 0;
-                                                plunch[4].ki.time = 0;
+                                                inputs[4].type = 1;
+                                                inputs[4].ki.wVk = (short)VK.R;
+                                                inputs[4].ki.wScan = (short)MapVirtualKey(inputs[4].ki.wVk, 0);
+                                                inputs[4].ki.dwFlags = 1;
+                                                inputs[4].ki.dwExtraInfo = 0;
+                                                inputs[4].ki.time = 0;
 
-                                                plunch[5].type = 1;
-                                                plunch[5].ki.wVk = (short)VK.R;
-                                                plunch[5].ki.wScan = (short)MapVirtualKey(plunch[5].ki.wVk, 0);
-                                                plunch[5].ki.dwFlags = 3;
-                                                plunch[5].ki.dwExtraInfo = 0;
-                                                plunch[5].ki.time = 0;
+                                                inputs[5].type = 1;
+                                                inputs[5].ki.wVk = (short)VK.R;
+                                                inputs[5].ki.wScan = (short)MapVirtualKey(inputs[5].ki.wVk, 0);
+                                                inputs[5].ki.dwFlags = 3;
+                                                inputs[5].ki.dwExtraInfo = 0;
+                                                inputs[5].ki.time = 0;
 
-                                                SendInput(6, ref plunch[0], Marshal.SizeOf(plunch[0]));
+                                                SendInput(6, ref inputs[0], Marshal.SizeOf(inputs[0]));
                                                 obtainFlg = false;
                                                 break;
                                             }
@@ -535,51 +534,51 @@ namespace PS2Lunch {
                                             } else {
                                                 // Same Alt+F press pattern as the boot sequence, but
                                                 // ending with X instead of R.
-                                                INPUT[] plunch = new INPUT[8];
+                                                INPUT[] inputs = new INPUT[8];
 
-                                                plunch[0].type = 1;
-                                                plunch[0].ki.wVk = (short)VK.MENU;
-                                                plunch[0].ki.wScan = (short)MapVirtualKey(plunch[0].ki.wVk, 0);
-                                                plunch[0].ki.dwFlags = 1;
-                                                plunch[0].ki.dwExtraInfo = 0;
-                                                plunch[0].ki.time = 0;
+                                                inputs[0].type = 1;
+                                                inputs[0].ki.wVk = (short)VK.MENU;
+                                                inputs[0].ki.wScan = (short)MapVirtualKey(inputs[0].ki.wVk, 0);
+                                                inputs[0].ki.dwFlags = 1;
+                                                inputs[0].ki.dwExtraInfo = 0;
+                                                inputs[0].ki.time = 0;
 
-                                                plunch[1].type = 1;
-                                                plunch[1].ki.wVk = (short)VK.F;
-                                                plunch[1].ki.wScan = (short)MapVirtualKey(plunch[1].ki.wVk, 0);
-                                                plunch[1].ki.dwFlags = 1;
-                                                plunch[1].ki.dwExtraInfo = 0;
-                                                plunch[1].ki.time = 0;
+                                                inputs[1].type = 1;
+                                                inputs[1].ki.wVk = (short)VK.F;
+                                                inputs[1].ki.wScan = (short)MapVirtualKey(inputs[1].ki.wVk, 0);
+                                                inputs[1].ki.dwFlags = 1;
+                                                inputs[1].ki.dwExtraInfo = 0;
+                                                inputs[1].ki.time = 0;
 
-                                                plunch[2].type = 1;
-                                                plunch[2].ki.wVk = (short)VK.F;
-                                                plunch[2].ki.wScan = (short)MapVirtualKey(plunch[2].ki.wVk, 0);
-                                                plunch[2].ki.dwFlags = 3;
-                                                plunch[2].ki.dwExtraInfo = 0;
-                                                plunch[2].ki.time = 0;
+                                                inputs[2].type = 1;
+                                                inputs[2].ki.wVk = (short)VK.F;
+                                                inputs[2].ki.wScan = (short)MapVirtualKey(inputs[2].ki.wVk, 0);
+                                                inputs[2].ki.dwFlags = 3;
+                                                inputs[2].ki.dwExtraInfo = 0;
+                                                inputs[2].ki.time = 0;
 
-                                                plunch[3].type = 1;
-                                                plunch[3].ki.wVk = (short)VK.MENU;
-                                                plunch[3].ki.wScan = (short)MapVirtualKey(plunch[3].ki.wVk, 0);
-                                                plunch[3].ki.dwFlags = 3;
-                                                plunch[3].ki.dwExtraInfo = 0;
-                                                plunch[3].ki.time = 0;
+                                                inputs[3].type = 1;
+                                                inputs[3].ki.wVk = (short)VK.MENU;
+                                                inputs[3].ki.wScan = (short)MapVirtualKey(inputs[3].ki.wVk, 0);
+                                                inputs[3].ki.dwFlags = 3;
+                                                inputs[3].ki.dwExtraInfo = 0;
+                                                inputs[3].ki.time = 0;
 
-                                                plunch[4].type = 1;
-                                                plunch[4].ki.wVk = (short)VK.X;
-                                                plunch[4].ki.wScan = (short)MapVirtualKey(plunch[4].ki.wVk, 0);
-                                                plunch[4].ki.dwFlags = 1;
-                                                plunch[4].ki.dwExtraInfo = 0;
-                                                plunch[4].ki.time = 0;
+                                                inputs[4].type = 1;
+                                                inputs[4].ki.wVk = (short)VK.X;
+                                                inputs[4].ki.wScan = (short)MapVirtualKey(inputs[4].ki.wVk, 0);
+                                                inputs[4].ki.dwFlags = 1;
+                                                inputs[4].ki.dwExtraInfo = 0;
+                                                inputs[4].ki.time = 0;
 
-                                                plunch[5].type = 1;
-                                                plunch[5].ki.wVk = (short)VK.X;
-                                                plunch[5].ki.wScan = (short)MapVirtualKey(plunch[5].ki.wVk, 0);
-                                                plunch[5].ki.dwFlags = 3;
-                                                plunch[5].ki.dwExtraInfo = 0;
-                                                plunch[5].ki.time = 0;
+                                                inputs[5].type = 1;
+                                                inputs[5].ki.wVk = (short)VK.X;
+                                                inputs[5].ki.wScan = (short)MapVirtualKey(inputs[5].ki.wVk, 0);
+                                                inputs[5].ki.dwFlags = 3;
+                                                inputs[5].ki.dwExtraInfo = 0;
+                                                inputs[5].ki.time = 0;
 
-                                                SendInput(6, ref plunch[0], Marshal.SizeOf(plunch[0]));
+                                                SendInput(6, ref inputs[0], Marshal.SizeOf(inputs[0]));
 
                                             }
                                         }

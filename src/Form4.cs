@@ -359,16 +359,16 @@ namespace PS2Lunch
 							}
 						}
 					}
-					bool Mat = true;
+					bool matches = true;
 					for (i = 0; i < alKeyword.Count; i++ ) {
 						// Every keyword must appear in the lower-cased title. Other fields are not
 						// searched.
 						if (strTitle.ToLower().IndexOf(alKeyword[i].ToString()) == -1) {
-							Mat = false;
+							matches = false;
 							break;
 						}
 					}
-					if (Mat == true) {
+					if (matches == true) {
 						Grid2.Rows.Add();
 						LastCurrentRow = Grid2.Rows.Count - 1;
 						Grid2.Rows[LastCurrentRow].Cells[constColumnTitle].Value  	   = strTitle;
