@@ -1,6 +1,6 @@
 // Stand-in for SharpDX.XInput and SharpDX.DirectInput, which no registry serves for this
-// program: only the members Form1.JoypadAndSearch.cs calls. There is no joypad driver here; the pressed
-// buttons are set by a test or a person through a text file, JoypadStandIn.StateFile
+// program: only the members Form1.JoypadAndSearch.cs calls. There is no joypad driver here;
+// the pressed buttons are set by a test or a person through a text file, JoypadStandIn.StateFile
 // ("joypad.txt" in the current folder, or the file named by PS2LUNCH_JOYPAD). While that file
 // exists one DirectInput game controller is attached, and its text lists the pressed button
 // numbers (0-127) separated by commas, spaces or new lines. Without it no pad is reported.
