@@ -193,7 +193,7 @@ namespace PS2Lunch
 								n = m + 1;
 								m = line.IndexOf( "\t", n );
 								string strCr = line.Substring( n, m - n );
-								bool chk = ( strCr == "1" ? true : false );
+								bool chk = strCr == "1";
 								n = m + 1;
 								m = line.IndexOf( "\t", n );
 								// A non-numeric resolution field throws here, which the outer
